@@ -9,7 +9,7 @@ using CrossCOM.Utilities;
 
 namespace CrossCOM.FocusLynx
 {
-	public partial class SharedFocuser
+	public abstract partial class SharedFocuser
 	{
 
         #region "Static Ctor"
@@ -128,32 +128,11 @@ namespace CrossCOM.FocusLynx
         }
 
         /// <summary>
-        /// The hub is looked up again through InstanceID on every access, and no reference is kept
-        /// between calls.
+        /// Each driver names its hub and which of the hub's focusers it drives.
         /// </summary>
-        internal virtual HubRev3 myHub {
-            get {
-                int globalIndex = StaticHubController.ConvertIndexFocuserIndex(InstanceID);
-                return StaticHubController.RY_LHub[globalIndex];
-            }
+        internal abstract HubRev3 myHub { get; }
 
-        }
-
-        internal virtual Focuser myFocuser {
-            get {
-                int globalIndex = StaticHubController.ConvertIndexFocuserIndex(InstanceID); 
-
-                // An even global index selects FocuserA and an odd one selects FocuserB, both read
-                // from the same RY_LHub slot. For example, index 4 gives FocuserA and index 5
-                // gives FocuserB. Changing how ConvertIndexFocuserIndex numbers focusers changes
-                // which motor every call below drives.
-                if (globalIndex % 2 == 0)
-                    return StaticHubController.RY_LHub[globalIndex].FocuserA;
-                else
-                    return StaticHubController.RY_LHub[globalIndex].FocuserB;
-            }
-           
-        }
+        internal abstract TorriTor.Focuser myFocuser { get; }
 
 
         /// --------------------------

@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 using System.Web.Http;
 using CrossCOM.Device;
 using CrossCOM.Focuser;
-using Logging;
+using static CrossCOM.FocuserServer.Logging;
 
 namespace CrossCOM.FocuserServer
 {
@@ -484,6 +484,22 @@ namespace CrossCOM.FocuserServer
             {
                 var focuserInstance = FocuserStorage.FocuserInstances.GetValue(new FocuserInstance(new Guid(driverGUID), instanceID));
                 return focuserInstance.Focuser.Description;
+            }
+            catch (Exception ex)
+            {
+                ExceptionThrower(ex);
+                throw;
+            }
+        }
+
+        // CrossCOM/FocusLynx/V1/api/Focuser/57f8b2d0-2f9a-422f-abd6-962f77da65b4/0/Name
+        [Route("CrossCOM/FocusLynx/V1/api/Focuser/{driverGUID}/{instanceID}/Name/")]
+        public string GetName(string driverGUID, int instanceID)
+        {
+            try
+            {
+                var focuserInstance = FocuserStorage.FocuserInstances.GetValue(new FocuserInstance(new Guid(driverGUID), instanceID));
+                return focuserInstance.Focuser.Name;
             }
             catch (Exception ex)
             {

@@ -37,8 +37,8 @@ namespace CrossCOM.FocuserServer
             FocuserInstances = new KeyedList<FocuserInstance, FocuserTimer>();
             if (FocuserInstanceIDs.Count == 0)
             {
-                // Each default instance is created, stored and saved here, so the loop below loads
-                // its driver a second time and Add is called again with the same key.
+                // Each default instance is created, stored and saved here, so the loop below skips
+                // it.
                 CreateDefaultInstances();
             }
 
@@ -46,6 +46,7 @@ namespace CrossCOM.FocuserServer
             // FocuserInstanceIDs inside the loop.
             foreach (var instance in new List<FocuserInstance>(FocuserInstanceIDs))
             {
+                if (FocuserInstances.ContainsKey(instance)) continue;
                 try
                 {
                     FocuserInstances.Add(new KeyValuePair<FocuserInstance, FocuserTimer>(instance, new FocuserTimer(DriverAccess.Focuser.GetInstance(instance.DriverGUID, instance.InstanceID))));
@@ -215,10 +216,11 @@ namespace CrossCOM.FocuserServer
                 if (FocuserInstanceIDs.Contains(newInstanceKey)) throw new FormatException("Creating new instance failed. Instance already exists.");
                 if (FocuserInstances.ContainsKey(newInstanceKey)) throw new FormatException("Creating new instance failed. Instance already exists.");
 
-                // The ID goes into the list before the driver is created, so if GetInstance throws
-                // the list keeps an entry with no driver and nothing is saved.
+                // The driver is created before the ID goes into the list, so if GetInstance throws
+                // nothing is left behind.
+                var newTimer = new FocuserTimer(DriverAccess.Focuser.GetInstance(newInstanceKey.DriverGUID, newInstanceKey.InstanceID));
                 FocuserInstanceIDs.Add(newInstanceKey);                
-                FocuserInstances.Add(new KeyValuePair<FocuserInstance, FocuserTimer>(newInstanceKey, new FocuserTimer(DriverAccess.Focuser.GetInstance(newInstanceKey.DriverGUID, newInstanceKey.InstanceID))));
+                FocuserInstances.Add(new KeyValuePair<FocuserInstance, FocuserTimer>(newInstanceKey, newTimer));
                 SaveInstances();
                 return newInstanceKey;
 
@@ -241,8 +243,9 @@ namespace CrossCOM.FocuserServer
                 if (FocuserInstanceIDs.Contains(newInstance)) throw new FormatException("Creating new instance failed. Instance already exists.");
                 if (FocuserInstances.ContainsKey(newInstance)) throw new FormatException("Creating new instance failed. Instance already exists.");
 
+                var newTimer = new FocuserTimer(DriverAccess.Focuser.GetInstance(newInstance.DriverGUID, newInstance.InstanceID));
                 FocuserInstanceIDs.Add(newInstance);              
-                 FocuserInstances.Add(new KeyValuePair<FocuserInstance, FocuserTimer>(newInstance, new FocuserTimer(DriverAccess.Focuser.GetInstance(newInstance.DriverGUID, newInstance.InstanceID))));
+                 FocuserInstances.Add(new KeyValuePair<FocuserInstance, FocuserTimer>(newInstance, newTimer));
                 SaveInstances();
                 return newInstance;
 

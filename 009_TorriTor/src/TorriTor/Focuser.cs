@@ -44,7 +44,7 @@ namespace TorriTor
             this.LastFocuserConfig = new FocuserConfig();
             this.LastFocuserStatus = new FocuserStatus();
             this.LastFocuserTempComp = new FocuserTempComp();
-            this.InternalHub.LoggingStorage.LogMessage("Constructing NON-STATIC HubFocuser class instance " + n.ToString(), LogEventLevel.Trace);
+            this.InternalHub.LoggingStorage.LogMessage("Constructing NON-STATIC HubFocuser class instance " + n.ToString(), LogEventLevel.Verbose);
             try
             {
                 // A stored offset that fails to parse is only logged, so TempOffset stays at 0.
@@ -52,7 +52,7 @@ namespace TorriTor
             }
             catch (Exception exp)
             {
-                this.InternalHub.LoggingStorage.LogMessage(exp.Message, LogEventLevel.Info);
+                this.InternalHub.LoggingStorage.LogMessage(exp.Message, LogEventLevel.Information);
             }
         }
 
@@ -150,7 +150,7 @@ namespace TorriTor
             if (newName.Contains("<") || newName.Contains(">"))
                 throw new ArgumentException("The device nickname cannot contain the characters '<' or '>'.");
 
-            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1SCNN" : "<F2SCNN";
+            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1SCNN" : "<F2SCNN";
             cmdString += newName + ">";
             this.InternalHub.SendCommand(cmdString, CmdResponseOptions.SET, "setting device nickname");
         }
@@ -171,7 +171,7 @@ namespace TorriTor
                 (newType[0] != 'Z'))
                     throw new ArgumentException("Invalid Device Type"); 
         
-            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1SCDT" : "<F2SCDT";
+            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1SCDT" : "<F2SCDT";
             cmdString += newType + ">";
             this.InternalHub.SendCommand(cmdString, CmdResponseOptions.SET, "setting device type");
         }
@@ -204,7 +204,7 @@ namespace TorriTor
         {
             if (enable == this.BacklashCompEnabled)
                 return;
-            string cmdString = (focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1SCBE" : "<F2SCBE";
+            string cmdString = (focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1SCBE" : "<F2SCBE";
             if (enable)
                 cmdString += "1>";
             else
@@ -221,7 +221,7 @@ namespace TorriTor
 
             if (newValue > 255)
                 throw new ArgumentOutOfRangeException(newValue + " is out of range. Backlash comp steps must be between 0 and 255");
-            string cmdString = (focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1SCBS" : "<F2SCBS";
+            string cmdString = (focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1SCBS" : "<F2SCBS";
             // The "00" format pads only to two digits. For example, 7 becomes "07" and 200 stays
             // "200".
             cmdString += newValue.ToString("00") + ">";
@@ -237,7 +237,7 @@ namespace TorriTor
             // it, but turning it off is still allowed.
             if (this.DeviceType == "ZZ" & enabled)
                 throw new InvalidOperationException("Cannot turn temperature compensation on with an unknown device type. Set your device type in the Setup Dialog");
-            string cmdString = (focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1SCTE" : "<F2SCTE";
+            string cmdString = (focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1SCTE" : "<F2SCTE";
             if (enabled)
                 cmdString += "1>";
             else
@@ -257,13 +257,13 @@ namespace TorriTor
             // FocuserConfig.
             if (c < 'A' || c > 'E')
                 throw new ArgumentOutOfRangeException("SetTempCompMode expects a mode between 'A' and 'E'. Received parameter = " + c);
-            string cmdString = (focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1SCTM" + c + ">" : "<F2SCTM" + c + ">";
+            string cmdString = (focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1SCTM" + c + ">" : "<F2SCTM" + c + ">";
             this.InternalHub.SendCommand(cmdString, CmdResponseOptions.SET, "setting temp comp mode");
         }
 
         private void SetTempCompAtStart(bool enabled)
         {
-            string cmdString = (focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1SCTS" : "<F2SCTS";
+            string cmdString = (focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1SCTS" : "<F2SCTS";
             if (enabled)
                 cmdString += "1>";
             else
@@ -281,10 +281,10 @@ namespace TorriTor
             if ((newPos < 0) || (newPos > this.LastFocuserConfig.MaxPosition))
                 throw new ArgumentOutOfRangeException("The requested position (" + 
                     newPos + ") is outside of the acceptable range( 0 - " + this.LastFocuserConfig.MaxPosition + ")");
-            this.InternalHub.LoggingStorage.LogMessage("Syncing focuser position to " + newPos, LogEventLevel.Trace);
+            this.InternalHub.LoggingStorage.LogMessage("Syncing focuser position to " + newPos, LogEventLevel.Verbose);
         
             //echo   echo <F1CCP000123> Echos back the current position and can be sent while homing. Also accepte <FxSCCP123>
-            string cmdString = (focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1SCCP" : "<F2SCCP";
+            string cmdString = (focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1SCCP" : "<F2SCCP";
             cmdString += newPos.ToString("000000");
             cmdString += ">";
             this.InternalHub.SendCommand(cmdString, CmdResponseOptions.SET, "setting current position");
@@ -296,7 +296,7 @@ namespace TorriTor
         public void FocuserResetDefaults()
         {
             //Send To All Focusers: <RESET> no parameters OR <FxRESET>
-            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1RESET>" : "<F2RESET>";
+            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1RESET>" : "<F2RESET>";
             this.InternalHub.SendCommand(cmdString, CmdResponseOptions.SET, "Resetting to factory defaults");
         }
 
@@ -304,20 +304,20 @@ namespace TorriTor
         {                   
             // These refresh methods only send the request. The reply is handled later by the Parse
             // methods, which update the cached data.
-            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1GETCONFIG>" : "<F2GETCONFIG>";
-            this.InternalHub.SendCommand(cmdString);
+            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1GETCONFIG>" : "<F2GETCONFIG>";
+            this.InternalHub.SendCommand(cmdString, null);
         }
 
         public void RefreshStatusNow()
         {
-            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1GETSTATUS>" : "<F2GETSTATUS>";
-            this.InternalHub.SendCommand(cmdString);
+            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1GETSTATUS>" : "<F2GETSTATUS>";
+            this.InternalHub.SendCommand(cmdString, null);
         }
 
         public void RefreshTCINow()
         {
-            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1GETTCI>" : "<F2GETTCI>";
-            this.InternalHub.SendCommand(cmdString);
+            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1GETTCI>" : "<F2GETTCI>";
+            this.InternalHub.SendCommand(cmdString, null);
         }
 
         /// <summary>
@@ -332,11 +332,11 @@ namespace TorriTor
             if (this.DeviceType == "ZZ")
                 throw new InvalidOperationException("Cannot move with an unknown device type. Set your device type in the Setup Dialog");
 
-            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1MA" : "<F2MA";
+            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1MA" : "<F2MA";
             cmdString += newPos.ToString().PadLeft(6, '0') + ">";
             try
             {
-                this.InternalHub.LoggingStorage.LogMessage("Sending Move Absolute Command " + cmdString, LogEventLevel.Trace);
+                this.InternalHub.LoggingStorage.LogMessage("Sending Move Absolute Command " + cmdString, LogEventLevel.Verbose);
                 // The wait is at most 2000 ms for the hub's acknowledgement. On success the hub's
                 // timeout count is cleared. On timeout the event is marked and the hub is told,
                 // but no exception is thrown here.
@@ -360,7 +360,7 @@ namespace TorriTor
         /// </summary>
         public void Home()
         {
-            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1HOME>" : "<F2HOME>";
+            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1HOME>" : "<F2HOME>";
             try
             {
                 // Home waits for an H response rather than M. Unlike the move commands, it is not
@@ -383,7 +383,7 @@ namespace TorriTor
         /// </summary>
         public void Halt()
         {
-            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1HALT>" : "<F2HALT>";
+            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1HALT>" : "<F2HALT>";
             try
             {
                 // Halt uses the same 2000 ms wait-and-report pattern, but waits for a HALTED
@@ -408,7 +408,7 @@ namespace TorriTor
         {
             if (this.DeviceType == "ZZ")
                 throw new InvalidOperationException("Cannot move with an unknown device type. Set your device type in the Setup Dialog");
-            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1CENTER>" : "<F2CENTER>";
+            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1CENTER>" : "<F2CENTER>";
             try
             {
                 // Center is acknowledged with the same M response as MoveAbsolute.
@@ -463,7 +463,7 @@ namespace TorriTor
             if (value < -9999 || value > 9999)
                 throw new ArgumentOutOfRangeException("SetTempCoeffValue requires a new value between -9999 and 9999. " + value + " was received.");
 
-            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1SCTC" + mode.ToString() : "<F2SCTC" + mode.ToString();
+            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1SCTC" + mode.ToString() : "<F2SCTC" + mode.ToString();
             // The sign is sent first, then the magnitude padded to four digits. For example, -25
             // for mode A becomes "<F1SCTCA-0025>".
             cmdString += (value < 0) ? '-' : '+';
@@ -500,7 +500,7 @@ namespace TorriTor
                 throw new ArgumentOutOfRangeException("In order for Temperature Compensation at Start auto focus feature to function the intercept (the focuser position at 0C) must fall between -32766 and 32766. " +
                     "Regular temperature compensation is unaffected. The intercept value of " + value + " was received.");
 
-            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1SETINT" + mode.ToString() : "<F2SETINT" + mode.ToString();
+            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1SETINT" + mode.ToString() : "<F2SETINT" + mode.ToString();
             cmdString += (value < 0) ? '-' : '+';
             if (value < 0)
                 value *= -1;
@@ -550,7 +550,7 @@ namespace TorriTor
             if ((newStepSize * 10000) > 65535)
                 throw new ArgumentOutOfRangeException("The maximum allowed step size is 6.5535 microns. Received value of " + newStepSize);
             UInt16 adjustedNum = Convert.ToUInt16(newStepSize * 10000);
-            string cmdString = (focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1SETFSS" : "<F2SETFSS";
+            string cmdString = (focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1SETFSS" : "<F2SETFSS";
             cmdString +=  adjustedNum.ToString().PadLeft( 5, '0') + ">";
             this.InternalHub.SendCommand(cmdString, CmdResponseOptions.SET, "setting StepSize Value");
             // Temp comp data is re-read so that the StepSize getter reflects the value the hub now
@@ -609,7 +609,7 @@ namespace TorriTor
             get { return this.LastFocuserStatus.ReverseOn; }
             set
             {
-                string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1REVERSE" : "<F2REVERSE";
+                string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1REVERSE" : "<F2REVERSE";
                 cmdString += value ? '1' : '0';
                 cmdString += ">";
                 this.InternalHub.SendCommand(cmdString, CmdResponseOptions.SET, "setting Reverse");
@@ -618,7 +618,7 @@ namespace TorriTor
 
         public void SetMaxStep(int newMax)
         { 
-            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.Focuser1) ? "<F1SETMAX" : "<F2SETMAX";
+            string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1SETMAX" : "<F2SETMAX";
             // No range check is done here. The value is padded to six digits, so 5000 becomes
             // "<F1SETMAX005000>".
             cmdString += newMax.ToString().PadLeft( 6, '0') + ">";

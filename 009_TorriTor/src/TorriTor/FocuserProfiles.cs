@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 
 
-using CCOMShared.CCommonUtilities;
 
 using FocusLynxTypes.Shared;
 

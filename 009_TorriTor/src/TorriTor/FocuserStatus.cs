@@ -4,7 +4,6 @@ using System.Linq;
 
 
 using System.Globalization;
-using CCOMShared.CCommonUtilities;
 
 
 namespace TorriTor

@@ -1331,7 +1331,7 @@ namespace TorriTor
                 // sees a half-connected hub.
                 focuserCommunicator.DisconnectAndNullify();
 
-                LoggingStorage.LogMessage("Error receiving status and configuration information from device while attempting to connect." + Environment.NewLine + e.Message, LogEventLevel.Critical);
+                LoggingStorage.LogMessage("Error receiving status and configuration information from device while attempting to connect." + Environment.NewLine + e.Message, LogEventLevel.Fatal);
 
                 throw;
             }
@@ -1394,7 +1394,7 @@ namespace TorriTor
             //we can't reconnect over serial but we can over ethernet or wifi.
             if (ConnectionMethod == ConnectionMethods.Serial)
             {
-                LoggingStorage.LogMessage("Connection Dropped, not retrying for serial connection", LogEventLevel.Critical);
+                LoggingStorage.LogMessage("Connection Dropped, not retrying for serial connection", LogEventLevel.Fatal);
                 return;
             }
 
@@ -1405,7 +1405,7 @@ namespace TorriTor
             //Attempt to reconnect
             for (var retry = 0; retry < 15; retry++)
             {
-                LoggingStorage.LogMessage("Connection Dropped, Retry attempt: " + (retry + 1), LogEventLevel.Critical);
+                LoggingStorage.LogMessage("Connection Dropped, Retry attempt: " + (retry + 1), LogEventLevel.Fatal);
                 try
                 {
                     // A fresh communicator is needed per attempt since the previous one was

@@ -19,7 +19,7 @@ namespace TorriTor
         public SerialCommunicatorAsync(string comPortName, ILoggingProvider logger = null)
              : base(logger)
         {
-            Logger.LogMessage("Creating SerialCommunicatorAsync instance using port " + comPortName);
+            Logger.LogMessage("Creating SerialCommunicatorAsync instance using port " + comPortName, LogEventLevel.Information);
             this.ComPortName = comPortName;
         }
 
@@ -38,7 +38,7 @@ namespace TorriTor
                 {
                     if (myPort.IsOpen)
                     {
-                        Logger.LogMessage("Closing Serial port: " + myPort.PortName, LogEventLevel.Trace);
+                        Logger.LogMessage("Closing Serial port: " + myPort.PortName, LogEventLevel.Verbose);
                         myPort.Close();
                     }
                     myPort.Dispose();
@@ -63,7 +63,7 @@ namespace TorriTor
             // Make sure that the port exists
             if (myPort == null || myPort.PortName != ComPortName)
             {
-                Logger.LogMessage("Creating new SerialPort object", LogEventLevel.Trace);
+                Logger.LogMessage("Creating new SerialPort object", LogEventLevel.Verbose);
                 myPort = new SerialPort(ComPortName);
                 myPort.BaudRate = 115200;
             }
@@ -71,7 +71,7 @@ namespace TorriTor
             if (myPort.IsOpen)
                 return;
 
-            Logger.LogMessage("Opening serial port " + myPort.PortName, LogEventLevel.Trace);
+            Logger.LogMessage("Opening serial port " + myPort.PortName, LogEventLevel.Verbose);
             myPort.Open();
             // Stale bytes from before the open are dropped, so the base receive logic starts on a
             // clean stream.
@@ -86,7 +86,7 @@ namespace TorriTor
             // We can handle it by simply discarding the buffer
             myPort.DiscardInBuffer();
             myPort.DiscardOutBuffer();
-            Logger.LogMessage("Serial Error Received. Discarding both buffers", LogEventLevel.Info);
+            Logger.LogMessage("Serial Error Received. Discarding both buffers", LogEventLevel.Information);
         }
 
         public override bool IsConnected
@@ -110,7 +110,7 @@ namespace TorriTor
         public override void SendCmdString(string s)
         {
             myPort.Write(s);
-            Logger.LogMessage("Sent serial command: " + s);
+            Logger.LogMessage("Sent serial command: " + s, LogEventLevel.Information);
         }
 
         /// <summary>

@@ -727,7 +727,7 @@ namespace TorriTor {
         System.Net.Sockets.Socket mySocket;
 
         public EthernetCommunicatorAsync(string ipAddress, string portNum, CrossCOM.Utilities.ILoggingProvider logger = null) : base(logger) {
-            Logger.LogMessage("Creating EthernetCommunicatorAsync instance using IP Address: " + ipAddress + " and port: " + portNum, CrossCOM.Utilities.LogEventLevel.Info);
+            Logger.LogMessage("Creating EthernetCommunicatorAsync instance using IP Address: " + ipAddress + " and port: " + portNum, CrossCOM.Utilities.LogEventLevel.Information);
             EthernetEndPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Parse(ipAddress), int.Parse(portNum));
         }
 
@@ -792,7 +792,7 @@ namespace TorriTor {
             // Commands are sent as ASCII bytes.
             byte[] arr = System.Text.Encoding.ASCII.GetBytes(s);
             mySocket.Send(arr);
-            Logger.LogMessage("Sent Ethernet command: " + s, CrossCOM.Utilities.LogEventLevel.Info);
+            Logger.LogMessage("Sent Ethernet command: " + s, CrossCOM.Utilities.LogEventLevel.Information);
         }
 
         public static string[] AvailibleConnectionStrings { get; }
