@@ -1,0 +1,27 @@
+using System.Diagnostics;
+using Xunit;
+using static CrossCOM.FocusLynx.Tests.ServerProcess;
+
+namespace CrossCOM.FocusLynx.Tests
+{
+    [Collection("Idle")]
+    public class ServerIdleTests
+    {
+        [Fact]
+        public void IdleFocuserIsDisconnectedAndTheServerEndsItself()
+        {
+            using (ServerProcess server = ServerProcess.Start())
+            {
+                server.Action(Focuser1Guid, "SetWiredConnectionIPAddress", "127.0.0.1");
+                server.Action(Focuser1Guid, "SetConnectionType", "WiredEthernet");
+                server.Put(Focuser1Guid + "/0/Connected/", "true");
+                Stopwatch sinceLastCall = Stopwatch.StartNew();
+
+                Assert.True(server.Process.WaitForExit(150000), "The server did not end itself");
+                Assert.InRange(sinceLastCall.Elapsed.TotalSeconds, 85, 150);
+                Assert.Equal(0, server.Process.ExitCode);
+                Assert.Contains("Disconnecting and Nulling tcp socket object", server.Output);
+            }
+        }
+    }
+}

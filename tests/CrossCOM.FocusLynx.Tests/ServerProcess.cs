@@ -1,0 +1,147 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace CrossCOM.FocusLynx.Tests
+{
+    /// <summary>
+    /// Runs the real server program as its own process (its idle exit would end a test process
+    /// that hosted it), against the hub stand-in on 127.0.0.1.
+    /// </summary>
+    internal sealed class ServerProcess : IDisposable
+    {
+        internal const int Port = 4260;
+        internal const string Focuser1Guid = "679a6748-5f62-45dc-9c64-e47a332ed988";
+        internal const string Focuser2Guid = "fba4bc92-a6b9-420a-a327-4c5723b33391";
+        internal static readonly string DataPath = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/Jalrobex/";
+        private static readonly string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CrossCOM.Focuser.Server.exe");
+        private static HubStandIn.Hub hub;
+
+        private readonly StringBuilder output = new StringBuilder();
+
+        internal Process Process { get; }
+
+        /// <summary>
+        /// What the server has printed so far; it is read as it comes so the server never blocks.
+        /// </summary>
+        internal string Output
+        {
+            get { lock (output) return output.ToString(); }
+        }
+        internal HttpClient Client { get; } = new HttpClient { BaseAddress = new Uri("http://localhost:" + Port + "/CrossCOM/FocusLynx/V1/api/Focuser/"), Timeout = TimeSpan.FromSeconds(20) };
+
+        private ServerProcess(Process process)
+        {
+            Process = process;
+            Process.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
+            Process.BeginOutputReadLine();
+        }
+
+        /// <summary>
+        /// Runs the server with these arguments to its end and returns what it printed.
+        /// </summary>
+        internal static string Run(params string[] args)
+        {
+            using (Process process = Launch(args))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output;
+            }
+        }
+
+        /// <summary>
+        /// Starts a server on Port with no saved instances or hub settings, as on a first start.
+        /// </summary>
+        internal static ServerProcess Start()
+        {
+            if (hub == null)
+            {
+                try { hub = HubStandIn.Hub.Start(); }
+                catch (SocketException) { /* a stand-in started by hand already listens */ }
+            }
+            Run("-Config", "-Reset", "-Port:" + Port);
+            if (Directory.Exists(DataPath + "FocuserData")) Directory.Delete(DataPath + "FocuserData", true);
+            ServerProcess server = new ServerProcess(Launch());
+            for (int i = 0; i < 100 && !server.Process.HasExited; i++)
+            {
+                try
+                {
+                    if (server.Client.GetAsync("Instances/Default/").Result.IsSuccessStatusCode) return server;
+                }
+                catch (AggregateException) { }
+                Thread.Sleep(200);
+            }
+            throw new InvalidOperationException("The server did not answer: " + server.Output);
+        }
+
+        private static Process Launch(params string[] args)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\" " + string.Join(" ", args))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardInput = true,
+            };
+            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            Process process = Process.Start(info);
+            return process;
+        }
+
+        internal string Get(string path)
+        {
+            HttpResponseMessage response = Client.GetAsync(path).Result;
+            string body = response.Content.ReadAsStringAsync().Result;
+            if (!response.IsSuccessStatusCode) throw new HttpRequestException(body);
+            return body;
+        }
+
+        internal void Put(string path, string json)
+        {
+            HttpResponseMessage response = Client.PutAsync(path, new StringContent(json, Encoding.UTF8, "application/json")).Result;
+            if (!response.IsSuccessStatusCode) throw new HttpRequestException(response.Content.ReadAsStringAsync().Result);
+        }
+
+        /// <summary>
+        /// The server's error body for a call that must fail: its exception serialized as JSON.
+        /// </summary>
+        internal string Error(string path)
+        {
+            HttpResponseMessage response = Client.GetAsync(path).Result;
+            Assert.Equal(500, (int)response.StatusCode);
+            return response.Content.ReadAsStringAsync().Result;
+        }
+
+        internal string Action(string focuser, string name, string parameters = "none")
+        {
+            return Get(focuser + "/0/Action/" + name + "/" + Uri.EscapeDataString(parameters));
+        }
+
+        /// <summary>
+        /// Waits for a value that the hub reports on its next poll.
+        /// </summary>
+        internal static void Eventually(Func<bool> condition, int seconds = 30)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(watch.Elapsed.TotalSeconds < seconds, "Timed out waiting for the hub");
+                Thread.Sleep(250);
+            }
+        }
+
+        public void Dispose()
+        {
+            Client.Dispose();
+            if (!Process.HasExited) Process.Kill();
+            Process.Dispose();
+        }
+    }
+}
