@@ -6,6 +6,7 @@ namespace CrossCOM.Utilities
     /// <summary>
     /// Standard exception constructors; it carries no data beyond the message and inner exception.
     /// </summary>
+    [Serializable]
     public class NotConnectedException : Exception
     {
         public NotConnectedException(string message) : base(message)

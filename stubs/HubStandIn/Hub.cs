@@ -25,11 +25,11 @@ namespace HubStandIn
         const string NoReply = "";
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
-        // The made-up networks a WiFi scan finds.
-        static readonly string[] ScanSsids = { "ObservatoryNet", "Backyard-Guest", "DomeWiFi", "OldRouter" };
-        static readonly int[] ScanSecModes = { 4, 0, 3, 1 };
-        static readonly int[] ScanNetTypes = { 1, 1, 1, 2 };
-        static readonly int[] ScanSignals = { 78, 52, 64, 31 };
+        // The made-up networks a WiFi scan finds: SSID, security mode, net type, signal strength.
+        static readonly (string Ssid, int Security, int Type, int Signal)[] Networks =
+        {
+            ("ObservatoryNet", 4, 1, 78), ("Backyard-Guest", 0, 1, 52), ("DomeWiFi", 3, 1, 64), ("OldRouter", 1, 2, 31)
+        };
 
         readonly object gate = new object();
         readonly List<TcpClient> clients = new List<TcpClient>();
@@ -198,7 +198,7 @@ namespace HubStandIn
                 case "SAVEIP": hubIp.CopyFrom(hubPending); return NoReply;
                 case "SIPRST": hubPending.CopyFrom(hubIp); return NoReply;
                 case "SAVEWF": wifiIp.CopyFrom(wifiPending); return NoReply;
-                case "WIFISCAN": scanId++; scanCount = ScanSsids.Length; scanIndex = 0; return Set;
+                case "WIFISCAN": scanId++; scanCount = Networks.Length; scanIndex = 0; return Set;
                 case "LOADNET": if (scanCount > 0) scanIndex = (scanIndex + 1) % scanCount; return Set;
                 case "GETNET": return ScanBlock();
             }
@@ -268,8 +268,6 @@ namespace HubStandIn
             wifiIp.Defaults("192.168.1.51");
             wifiPending.CopyFrom(wifiIp);
         }
-
-        #region Reply blocks
 
         static void Line(StringBuilder sb, string key, object value)
         {
@@ -366,21 +364,17 @@ namespace HubStandIn
 
         string ScanBlock()
         {
-            bool any = scanCount > 0;
+            var net = scanCount > 0 ? Networks[scanIndex] : (Ssid: "", Security: 0, Type: 0, Signal: 0);
             var sb = new StringBuilder("SCAN INFO\n");
             Line(sb, "SC Index", scanIndex);
             Line(sb, "Scan  ID", scanId);
             Line(sb, "NetCount", scanCount);
-            Line(sb, "ScanSSID", any ? ScanSsids[scanIndex] : "");
-            Line(sb, "Sec Mode", any ? ScanSecModes[scanIndex] : 0);
-            Line(sb, "Net Type", any ? ScanNetTypes[scanIndex] : 0);
-            Line(sb, "Sig  Str", any ? ScanSignals[scanIndex] : 0);
+            Line(sb, "ScanSSID", net.Ssid);
+            Line(sb, "Sec Mode", net.Security);
+            Line(sb, "Net Type", net.Type);
+            Line(sb, "Sig  Str", net.Signal);
             return sb.Append("END\n").ToString();
         }
-
-        #endregion
-
-        #region Argument parsing (each throws FormatException, answered with ER=2)
 
         static string Arg(string body, string prefix) => body.StartsWith(prefix, StringComparison.Ordinal) ? body.Substring(prefix.Length) : null;
 
@@ -419,8 +413,6 @@ namespace HubStandIn
             parts[Range(Num(arg.Substring(0, 1)), 1, 4) - 1] = Range(Num(arg.Substring(1)), 0, 255).ToString(Inv);
             return string.Join(".", parts);
         }
-
-        #endregion
     }
 
     /// <summary>

@@ -103,6 +103,11 @@ namespace CrossCOM.FocusLynx.Tests
             return body;
         }
 
+        internal void Delete(string path)
+        {
+            Assert.True(Client.DeleteAsync(path).Result.IsSuccessStatusCode);
+        }
+
         internal void Put(string path, string json)
         {
             HttpResponseMessage response = Client.PutAsync(path, new StringContent(json, Encoding.UTF8, "application/json")).Result;

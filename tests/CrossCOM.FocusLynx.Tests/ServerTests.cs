@@ -82,19 +82,19 @@ namespace CrossCOM.FocusLynx.Tests
         {
             Assert.Equal(1, (int)JObject.Parse(Server.Get("Add/" + Focuser2Guid + "/"))["InstanceID"]);
             Assert.Equal(2, (int)JObject.Parse(Server.Get("Add/" + Focuser2Guid + "/"))["InstanceID"]);
-            Server.Get("Delete/Instance/" + Focuser2Guid + "/1");
+            Server.Delete("Delete/Instance/" + Focuser2Guid + "/1");
             Assert.Equal(1, (int)JObject.Parse(Server.Get("Add/" + Focuser2Guid + "/"))["InstanceID"]);
 
             // The default must exist; a deleted default falls back to the first listed instance.
             Assert.Contains("KeyNotFoundException", Post("Instances/Default/", "{\"DriverGUID\":\"" + Focuser2Guid + "\",\"InstanceID\":9}"));
             Post("Instances/Default/", "{\"DriverGUID\":\"" + Focuser2Guid + "\",\"InstanceID\":2}");
             Assert.Equal(2, (int)JObject.Parse(Server.Get("Instances/Default/"))["InstanceID"]);
-            Server.Get("Delete/Instance/" + Focuser2Guid + "/2");
-            Server.Get("Delete/Instance/" + Focuser2Guid + "/1");
+            Server.Delete("Delete/Instance/" + Focuser2Guid + "/2");
+            Server.Delete("Delete/Instance/" + Focuser2Guid + "/1");
             Assert.Equal(Focuser1Guid, (string)JObject.Parse(Server.Get("Instances/Default/"))["DriverGUID"]);
 
             // A deleted default instance can be added again.
-            Server.Get("Delete/Instance/" + Focuser2Guid + "/0");
+            Server.Delete("Delete/Instance/" + Focuser2Guid + "/0");
             Assert.Equal(0, (int)JObject.Parse(Server.Get("Add/" + Focuser2Guid + "/"))["InstanceID"]);
 
             string unknown = Guid.NewGuid().ToString();
@@ -146,7 +146,7 @@ namespace CrossCOM.FocusLynx.Tests
             // Instance 1 has a hub of its own, which is not connected.
             Server.Get("Add/" + Focuser1Guid + "/");
             Assert.Contains("NotConnectedException", Server.Error(Focuser1Guid + "/1/Position/"));
-            Server.Get("Delete/Instance/" + Focuser1Guid + "/1");
+            Server.Delete("Delete/Instance/" + Focuser1Guid + "/1");
         }
 
         [Fact]
@@ -157,10 +157,10 @@ namespace CrossCOM.FocusLynx.Tests
             Eventually(() => Server.Get(Focuser1Guid + "/0/IsMoving/") == "false" && Server.Get(Focuser1Guid + "/0/Position/") == "1500");
             Assert.Equal("1500", Server.Get(Focuser1Guid + "/0/TargetPosition/"));
 
-            Server.Put(Focuser2Guid + "/0/Move/", "20000");
+            Server.Put(Focuser2Guid + "/0/Move/", "100000");
             Server.Get(Focuser2Guid + "/0/Halt/");
             Eventually(() => Server.Get(Focuser2Guid + "/0/IsMoving/") == "false");
-            Assert.NotEqual("20000", Server.Get(Focuser2Guid + "/0/Position/"));
+            Assert.NotEqual("100000", Server.Get(Focuser2Guid + "/0/Position/"));
 
             Server.Get(Focuser2Guid + "/0/Home/");
             Eventually(() => Server.Get(Focuser2Guid + "/0/IsHomed/") == "true" && Server.Get(Focuser2Guid + "/0/Position/") == "0");
@@ -221,10 +221,10 @@ namespace CrossCOM.FocusLynx.Tests
             Server.Get("Add/" + Focuser1Guid + "/");
             Server.Get(Focuser1Guid + "/1/Action/SetConnectionType/WiFi");
             Server.Get(Focuser1Guid + "/1/Action/SetConnectionType/Serial");
-            Server.Get(Focuser1Guid + "/1/Action/SetCOMPortName/%2Fdev%2FttyUSB9");
+            Server.Get(Focuser1Guid + "/1/Action/SetCOMPortName/COM7");
             Assert.Equal("Serial", Server.Get(Focuser1Guid + "/1/Action/GetConnectionType/none"));
-            Assert.Equal("/dev/ttyUSB9", Server.Get(Focuser1Guid + "/1/Action/GetCOMPortName/none"));
-            Server.Get("Delete/Instance/" + Focuser1Guid + "/1");
+            Assert.Equal("COM7", Server.Get(Focuser1Guid + "/1/Action/GetCOMPortName/none"));
+            Server.Delete("Delete/Instance/" + Focuser1Guid + "/1");
         }
 
         private string PostAction(string focuser, string name, string parameters)

@@ -746,7 +746,9 @@ namespace TorriTor {
             // The connect is asynchronous so the wait can be limited to 5 seconds below.
             mySocket.BeginConnect(EthernetEndPoint, new System.AsyncCallback(connectCallback), new object());
 
-            Logger.LogMessage("Attempting to connect from IP Address: " + System.Net.IPAddress.Parse(((System.Net.IPEndPoint)mySocket.LocalEndPoint).Address.ToString()) + " and port: " + ((System.Net.IPEndPoint)mySocket.LocalEndPoint).Port.ToString(), CrossCOM.Utilities.LogEventLevel.Debug);
+            // Mono binds the local end point only once the connect completes, so it may still be
+            // null here.
+            Logger.LogMessage("Attempting to connect from: " + mySocket.LocalEndPoint, CrossCOM.Utilities.LogEventLevel.Debug);
 
             // The wait result is ignored. Success is judged only by mySocket.Connected.
             connectResetEvent.WaitOne(5000);
