@@ -135,7 +135,7 @@ namespace FocusLynxSetup.SetupDialog
             return FocuserType.Deserialize<List<FocuserType>>(data);
         }
 
-        internal static void SetConnectionType(this IFocuser focuser, ConnectionMethods method)
+        internal static void SetConnectionType(this IFocuser focuser, TorriTor.ConnectionMethods method)
         {
             // The enum member name is sent as text. Renaming a ConnectionMethods member changes
             // the value the driver receives.
@@ -225,14 +225,15 @@ namespace FocusLynxSetup.SetupDialog
             string serializedData = focuser.Action("GetHubIPData", string.Empty);
             // The reply is read as the HubIPSettings subtype but returned as the IPSettings base,
             // so callers needing hub-specific members must cast.
-            return IPSettings.Deserialize<HubIPSettings>(serializedData);
+            return IPSettings.Deserialize<TorriTor.HubIPSettings>(serializedData);
         }
 
         internal static IPSettings GetWiFiIPSettings(this IFocuser focuser)
         {
             string serializedData = focuser.Action("GetWiFiIPData", string.Empty);
-            // The reply is read as the WiFiIPSettings subtype and returned as the IPSettings base.
-            return IPSettings.Deserialize<WiFiIPSettings>(serializedData);
+            // The reply is read as the TorriTor WiFiIPSettings subtype (the bare name here is the
+            // WiFiIPSettings form) and returned as the IPSettings base.
+            return IPSettings.Deserialize<TorriTor.WiFiIPSettings>(serializedData);
         }
     }
 }

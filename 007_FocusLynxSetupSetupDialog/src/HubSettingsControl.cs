@@ -86,11 +86,11 @@ namespace FocusLynxSetup.SetupDialog
             this.Text = "Focuser Hub Setup - Focuser " + myFocuser.Action("GetFocuserNumber", "");
 
             // set the current connection method
-            if (myFocuser.GetConnectionType() == ConnectionMethods.SERIAL.ToString())
+            if (myFocuser.GetConnectionType() == TorriTor.ConnectionMethods.Serial.ToString())
                 SerialRB.Checked = true;
-            else if (myFocuser.GetConnectionType() == ConnectionMethods.ETHERNET.ToString())
+            else if (myFocuser.GetConnectionType() == TorriTor.ConnectionMethods.WiredEthernet.ToString())
                 EthernetRB.Checked = true;
-            else if (myFocuser.GetConnectionType() == ConnectionMethods.WIFI.ToString())
+            else if (myFocuser.GetConnectionType() == TorriTor.ConnectionMethods.WiFi.ToString())
                 WiFi_RB.Checked = true;
 
             // set the saved ip address
@@ -412,7 +412,7 @@ namespace FocusLynxSetup.SetupDialog
 
                 hostName = WiFi_RB.Checked ? "WIFIFOCUSLYNX" : "FOCUSLYNX";
 
-                curIP = WiFi_RB.Checked ? myFocuser.GetWiredIPAddress().ToString() : myFocuser.GetWifiIPAddress().ToString();               
+                curIP = WiFi_RB.Checked ? myFocuser.GetWifiIPAddress().ToString() : myFocuser.GetWiredIPAddress().ToString();               
 
                 IPAddrCB.Items.Clear();
 
@@ -556,7 +556,7 @@ namespace FocusLynxSetup.SetupDialog
                         }
 
                         myFocuser.SetComPortConnectionString(ComPortNameCB.Text);
-                        myFocuser.SetConnectionType(FocusLynxTypes.Shared.ConnectionMethods.SERIAL);
+                        myFocuser.SetConnectionType(TorriTor.ConnectionMethods.Serial);
                     }
 
                     else if (EthernetRB.Checked)
@@ -573,7 +573,7 @@ namespace FocusLynxSetup.SetupDialog
                         else
                         {
                             myFocuser.SetWiredConnectionIPAddress(ipAddr);
-                            myFocuser.SetConnectionType(FocusLynxTypes.Shared.ConnectionMethods.ETHERNET);
+                            myFocuser.SetConnectionType(TorriTor.ConnectionMethods.WiredEthernet);
                         }
 
                     }
@@ -589,7 +589,7 @@ namespace FocusLynxSetup.SetupDialog
                         else
                         {
                             myFocuser.SetWiredConnectionIPAddress(ipAddr);
-                            myFocuser.SetConnectionType(FocusLynxTypes.Shared.ConnectionMethods.WIFI);
+                            myFocuser.SetConnectionType(TorriTor.ConnectionMethods.WiFi);
                         }
                     }
 

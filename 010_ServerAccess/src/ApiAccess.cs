@@ -53,9 +53,8 @@ namespace ServerAccess
 
             public static string Get(string request)
             {
-                // Returns the raw body without JSON decoding, so a string sent as JSON keeps its
-                // quotes. For example, the body "\"Name\"" gives the caller "Name" with the quotes
-                // still in it.
+                // A JSON body, such as the string "\"Name\"", is decoded to Name; a plain text
+                // body, such as an Action result, is returned as it is.
                 var value = string.Empty;
 
                 var response = CachedClient.GetAsync(BuildAPIAddress() + request).Result;
@@ -63,6 +62,8 @@ namespace ServerAccess
                 if (response.IsSuccessStatusCode)
                 {
                     value = response.Content.ReadAsStringAsync().Result;
+                    if (response.Content.Headers.ContentType?.MediaType == "application/json")
+                        value = JsonConvert.DeserializeObject<string>(value);
                 }
                 else
                 {

@@ -81,6 +81,8 @@ namespace ServerAccess
                 {
                     return true;
                 }
+                // A refused connection fails at once, so each try also waits its 250 ms here.
+                Thread.Sleep(250);
             }
             while (x++ <= 10);
 

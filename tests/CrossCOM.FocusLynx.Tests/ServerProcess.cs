@@ -62,11 +62,7 @@ namespace CrossCOM.FocusLynx.Tests
         /// </summary>
         internal static ServerProcess Start()
         {
-            if (hub == null)
-            {
-                try { hub = HubStandIn.Hub.Start(); }
-                catch (SocketException) { /* a stand-in started by hand already listens */ }
-            }
+            StartHub();
             Run("-Config", "-Reset", "-Port:" + Port);
             if (Directory.Exists(DataPath + "FocuserData")) Directory.Delete(DataPath + "FocuserData", true);
             ServerProcess server = new ServerProcess(Launch());
@@ -80,6 +76,13 @@ namespace CrossCOM.FocusLynx.Tests
                 Thread.Sleep(200);
             }
             throw new InvalidOperationException("The server did not answer: " + server.Output);
+        }
+
+        internal static void StartHub()
+        {
+            if (hub != null) return;
+            try { hub = HubStandIn.Hub.Start(); }
+            catch (SocketException) { /* a stand-in started by hand already listens */ }
         }
 
         private static Process Launch(params string[] args)
@@ -147,6 +150,7 @@ namespace CrossCOM.FocusLynx.Tests
             Client.Dispose();
             if (!Process.HasExited) Process.Kill();
             Process.Dispose();
+            Run("-Config", "-Reset");
         }
     }
 }
