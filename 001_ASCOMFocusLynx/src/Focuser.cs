@@ -53,9 +53,9 @@ namespace ASCOM.FocusLynx
                     return base.Action(ActionName, ActionParameters);
             }
 			
-			// Only reached after "SetReverse"; every other case returns before this point, so
-			// after storing the flag the call is still passed to the base Action.
-			return base.Action(ActionName, ActionParameters);
+			// Only reached after "SetReverse"; the flag is stored, and the server's driver has no
+			// action of that name, so nothing is passed on.
+			return string.Empty;
         }
 
         /// <summary>

@@ -32,9 +32,8 @@ namespace ASCOM.FocusLynx2
                 case "SetReverse":
                     // Any value other than "0", including null or empty, turns reverse on.
                     if (ActionParameters == "0") this.Reverse = false; else this.Reverse = true;
-                    // After the break the call still reaches base.Action, and its result is
-                    // returned.
-                    break;
+                    // The server's driver has no action of that name, so nothing is passed on.
+                    return string.Empty;
                 case "GetReverse":
                     // bool.ToString gives "True" or "False".
                     return base.Reverse.ToString();

@@ -1,6 +1,7 @@
 // Stand-in for the two-focuser hub device (a device that is not rebuilt here). It answers the
 // hub's text protocol, as described in hub-protocol.md, on 127.0.0.1 only: port 9760 plays the
-// wired link and 9761 the WiFi link, and both share one hub state.
+// wired link and 9761 the WiFi link, and both share one hub state. It also answers UDP discovery
+// on 127.0.0.1:30303.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -20,6 +21,7 @@ namespace HubStandIn
     {
         public const int WiredPort = 9760;
         public const int WiFiPort = 9761;
+        public const int DiscoveryPort = 30303;
 
         const string Set = "SET\n";
         const string NoReply = "";
@@ -38,6 +40,7 @@ namespace HubStandIn
         readonly IpConfig hubIp = new IpConfig(), hubPending = new IpConfig();
         readonly IpConfig wifiIp = new IpConfig(), wifiPending = new IpConfig();
         readonly TcpListener[] listeners;
+        readonly UdpClient discovery;
         volatile bool disposed;
 
         int ledBrightness = 75;
@@ -56,6 +59,33 @@ namespace HubStandIn
             {
                 new Thread(() => AcceptLoop(l)) { IsBackground = true, Name = "HubStandIn accept" }.Start();
             }
+            // Discovery is optional: a port already taken leaves the hub without it.
+            try { discovery = new UdpClient(new IPEndPoint(IPAddress.Loopback, DiscoveryPort)); }
+            catch (SocketException) { }
+            if (discovery != null) new Thread(DiscoveryLoop) { IsBackground = true, Name = "HubStandIn discovery" }.Start();
+        }
+
+        /// <summary>
+        /// Answers each Microchip discovery request on 127.0.0.1:30303 as a real hub would, once
+        /// for the wired link and once for the WiFi link: the name on the first line, then the MAC.
+        /// </summary>
+        void DiscoveryLoop()
+        {
+            while (!disposed)
+            {
+                try
+                {
+                    IPEndPoint sender = null;
+                    string request = Encoding.ASCII.GetString(discovery.Receive(ref sender));
+                    if (!request.StartsWith("Discovery:", StringComparison.Ordinal)) continue;
+                    foreach (string reply in new[] { "FOCUSLYNX      \r\n02-00-00-00-97-60\r\n", "WIFIFOCUSLYNX  \r\n02-00-00-00-97-61\r\n" })
+                    {
+                        byte[] bytes = Encoding.ASCII.GetBytes(reply);
+                        discovery.Send(bytes, bytes.Length, sender);
+                    }
+                }
+                catch (Exception) { if (disposed) return; Thread.Sleep(50); }
+            }
         }
 
         /// <summary>
@@ -73,6 +103,7 @@ namespace HubStandIn
             if (disposed) return;
             disposed = true;
             foreach (TcpListener l in listeners) l.Stop();
+            discovery?.Close();
             lock (clients)
             {
                 foreach (TcpClient c in clients) Close(c);
@@ -335,7 +366,7 @@ namespace HubStandIn
             Line(sb, "StaticIP", Bit(!hubIp.Dhcp));
             Line(sb, "WF Atchd", "1");
             Line(sb, "WF Conn ", "1");
-            Line(sb, "WF FVer ", "1.0.5");
+            Line(sb, "WF FVer ", "2.2.0");
             Line(sb, "WF FV OK", "1");
             Line(sb, "WF SSID ", ssid);
             Line(sb, "WF IP   ", IpConfig.Current);
