@@ -91,7 +91,8 @@ namespace Microsoft.Owin.Hosting
                 {
                     return;
                 }
-                ThreadPool.QueueUserWorkItem(o => Serve(context, invoker));
+                // A thread of its own, since the focuser calls block while the hub answers.
+                new Thread(() => Serve(context, invoker)) { IsBackground = true }.Start();
             }
         }
 

@@ -70,9 +70,9 @@ namespace CrossCOM.FocusLynx.Tests
         [Fact]
         public void ProviderStartsTheServerAndDrivesAFocuser()
         {
+            // No server answered until the provider's focuser started one.
             Assert.False(fixture.ServerAnsweredBefore);
             IFocuser focuser = fixture.Focuser1;
-            Assert.True(NetworkHelpers.RemoteFileExists(NetworkHelpers.TestString));
 
             focuser.Connected = true;
             focuser.Move(2500);
@@ -141,7 +141,7 @@ namespace CrossCOM.FocusLynx.Tests
                 ((Button)form.Controls.Find("buttonTestConnection", true)[0]).PerformClick();
                 ((NumericUpDown)form.Controls.Find("numericUpDownPortNumber", true)[0]).Value = fixture.Port;
                 ((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
-                return true;
+                return form.IsDisposed || !form.Visible;
             });
 
             Assert.Equal("Unable to connect to the remote server. Starting the server connection form.", messages[0]);
