@@ -1,4 +1,6 @@
 using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
 using Xunit;
 using static CrossCOM.FocusLynx.Tests.ServerProcess;
 
@@ -10,7 +12,12 @@ namespace CrossCOM.FocusLynx.Tests
         [Fact]
         public void IdleFocuserIsDisconnectedAndTheServerEndsItself()
         {
-            using (ServerProcess server = ServerProcess.Start())
+            // A port of its own, which no client of this test process polls.
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using (ServerProcess server = ServerProcess.Start(port))
             {
                 server.Action(Focuser1Guid, "SetWiredConnectionIPAddress", "127.0.0.1");
                 server.Action(Focuser1Guid, "SetConnectionType", "WiredEthernet");

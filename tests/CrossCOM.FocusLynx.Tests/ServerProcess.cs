@@ -35,10 +35,11 @@ namespace CrossCOM.FocusLynx.Tests
         {
             get { lock (output) return output.ToString(); }
         }
-        internal HttpClient Client { get; } = new HttpClient { BaseAddress = new Uri("http://localhost:" + Port + "/CrossCOM/FocusLynx/V1/api/Focuser/"), Timeout = TimeSpan.FromSeconds(20) };
+        internal HttpClient Client { get; }
 
-        private ServerProcess(Process process)
+        private ServerProcess(Process process, int port)
         {
+            Client = new HttpClient { BaseAddress = new Uri("http://localhost:" + port + "/CrossCOM/FocusLynx/V1/api/Focuser/"), Timeout = TimeSpan.FromSeconds(20) };
             Process = process;
             Process.OutputDataReceived += (sender, e) => { lock (output) output.AppendLine(e.Data); };
             Process.BeginOutputReadLine();
@@ -58,14 +59,14 @@ namespace CrossCOM.FocusLynx.Tests
         }
 
         /// <summary>
-        /// Starts a server on Port with no saved instances or hub settings, as on a first start.
+        /// Starts a server on the port with no saved instances or hub settings, as on a first start.
         /// </summary>
-        internal static ServerProcess Start()
+        internal static ServerProcess Start(int port = Port)
         {
             StartHub();
-            Run("-Config", "-Reset", "-Port:" + Port);
+            Run("-Config", "-Reset", "-Port:" + port);
             if (Directory.Exists(DataPath + "FocuserData")) Directory.Delete(DataPath + "FocuserData", true);
-            ServerProcess server = new ServerProcess(Launch());
+            ServerProcess server = new ServerProcess(Launch(), port);
             for (int i = 0; i < 100 && !server.Process.HasExited; i++)
             {
                 try

@@ -243,7 +243,11 @@ namespace CrossCOM.FocusLynx.Tests
                 Answer answer = WhenShown(f => f is WiredIPSettings, form =>
                 {
                     mac = Field<Label>(form, "MACLBL").Text;
-                    Field<Button>(form, "CancelBTN").PerformClick();
+                    Field<TextBox>(form, "StaticIPTB").Text = "192.168.7.50";
+                    Field<TextBox>(form, "StaticMaskTB").Text = "255.255.255.0";
+                    Field<TextBox>(form, "GatewayTB").Text = "192.168.7.1";
+                    Field<CheckBox>(form, "DHCPCB").Checked = false;
+                    Field<Button>(form, "ApplyBTN").PerformClick();
                 });
                 Field<Button>(hub, "buttonWiredSetup").PerformClick();
                 answer.Check();
@@ -251,9 +255,11 @@ namespace CrossCOM.FocusLynx.Tests
                 Assert.False(Focuser1.GetHubConnected());
             }
 
-            // Applied with the hub left connected (the Wired Setup's disconnect can come before
-            // the queued save command is sent).
+            // The save queued just before the disconnect still reached the hub.
             fixture.Connect();
+            IPSettings settings = Focuser1.GetHubIPSettings();
+            Assert.Equal("192.168.7.50", settings.StaticIP.ToString());
+
             using (WiredIPSettings form = new WiredIPSettings(Focuser1))
             using (MessageBoxes boxes = new MessageBoxes())
             {
@@ -263,16 +269,7 @@ namespace CrossCOM.FocusLynx.Tests
                 Field<Button>(form, "ApplyBTN").PerformClick();
                 Assert.Equal(new[] { "Invalid Address" }, boxes.Titles);
                 Assert.False(form.IsDisposed);
-
-                Field<TextBox>(form, "StaticIPTB").Text = "192.168.7.50";
-                Field<TextBox>(form, "StaticMaskTB").Text = "255.255.255.0";
-                Field<TextBox>(form, "GatewayTB").Text = "192.168.7.1";
-                Field<CheckBox>(form, "DHCPCB").Checked = false;
-                Field<Button>(form, "ApplyBTN").PerformClick();
-                Assert.Equal(DialogResult.OK, form.DialogResult);
             }
-            Eventually(() => Focuser1.GetHubIPSettings().StaticIP.ToString() == "192.168.7.50", 40);
-            IPSettings settings = Focuser1.GetHubIPSettings();
             Assert.Equal(("255.255.255.0", "192.168.7.1", false), (settings.StaticMask.ToString(), settings.Gateway.ToString(), settings.DHCP));
         }
 

@@ -358,6 +358,13 @@ namespace FocusLynx.DataTypes {
                     // about 25 ms.
                     System.Threading.Thread.Sleep(RECEIVE_THREAD_SLEEP_TIME);
                 }
+
+                // Commands still queued when the link is closed, such as a save that waits for no
+                // reply, go out first, one per MIN_MS_BETWEEN_CMDS.
+                while (pendingCommands.Count > 0) {
+                    System.Threading.Thread.Sleep(MIN_MS_BETWEEN_CMDS);
+                    SendCmdString(pendingCommands.Dequeue());
+                }
             }
             catch (System.Exception ex) {
                 Logger.LogMessage($"An Exception was thrown in async receive thread worker. Ex: {ex.Message} Stack Trace: {ex.StackTrace}", CrossCOM.Utilities.LogEventLevel.Error);
