@@ -73,6 +73,9 @@ namespace Microsoft.Owin.Hosting
                 listener.Prefixes.Add(url.EndsWith("/") ? url : url + "/");
             }
             listener.Start();
+            // Each request waits on Web API's pipeline, which Mono runs on pool threads; a pool
+            // at its minimum (the number of cores) would make requests side by side wait.
+            ThreadPool.SetMinThreads(32, 32);
             HttpMessageInvoker invoker = new HttpMessageInvoker(app.Server);
             new Thread(() => Listen(listener, invoker)) { IsBackground = true }.Start();
             return listener;

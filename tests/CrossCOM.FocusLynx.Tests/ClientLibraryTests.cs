@@ -183,9 +183,10 @@ namespace CrossCOM.FocusLynx.Tests
                         else if (form.Visible && !handled.Contains(form))
                         {
                             // Handled after this tick, since a busy timer does not tick again to
-                            // answer a message box that the handling shows.
+                            // answer a message box that the handling shows. A form that keeps
+                            // failing is closed after 20 messages, so the test ends.
                             handled.Add(form);
-                            form.BeginInvoke(new Action(() => { if (!handle(form)) handled.Remove(form); }));
+                            form.BeginInvoke(new Action(() => { if (handle(form)) return; if (messages.Count < 20) handled.Remove(form); else form.Close(); }));
                         }
                     }
                 };

@@ -24,6 +24,14 @@ namespace CrossCOM.FocusLynx.Tests
         private static readonly string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CrossCOM.Focuser.Server.exe");
         private static HubStandIn.Hub hub;
 
+        /// <summary>
+        /// Mono's web requests hold thread-pool threads while they run, and beyond its minimum (the
+        /// number of cores) the pool adds a thread only every half second, so the requests of this
+        /// process (the test's own, the client library's poke timers) would otherwise queue behind
+        /// each other past their timeouts.
+        /// </summary>
+        static ServerProcess() => ThreadPool.SetMinThreads(32, 32);
+
         private readonly StringBuilder output = new StringBuilder();
 
         internal Process Process { get; }
