@@ -373,14 +373,9 @@ namespace CrossCOM.FocusLynx
                     if (!myHub.IsHubConnected)
                         throw new NotConnectedException("Operation cannot be completed. Device is not connected.");
                     
-                    // With Reverse set, the caller's position is mirrored against the travel limit
-                    // before it is stored. For example, MaxPosition 10000 and a request of 2500
-                    // store 7500. int.Parse throws FormatException on non-numeric text.
-                    if (myFocuser.Reverse) {
-                        myFocuser.SetCurrentPosition(myFocuser.MaxPosition - int.Parse(actionParameters));
-                    } else {
-                        myFocuser.SetCurrentPosition(int.Parse(actionParameters));
-                    }
+                    // The position is stored as given; the hub applies Reverse itself. int.Parse
+                    // throws FormatException on non-numeric text.
+                    myFocuser.SetCurrentPosition(int.Parse(actionParameters));
                     break;
                 case "ResetToDefaults":
                     if (!myHub.IsHubConnected)
@@ -428,9 +423,8 @@ namespace CrossCOM.FocusLynx
                     myHub.WiFiNetworkSecurityKey = actionParameters;
                     break;
                 case "GetWiFiWEPIndex":
-                    // Returns the stored index as it is. SetWiFiWEPIndex subtracts one before
-                    // storing.
-                    int ID = myHub.WiFiNetworkWepKeyIndex;
+                    // Returns the 1-based index that SetWiFiWEPIndex takes; it is stored 0-based.
+                    int ID = myHub.WiFiNetworkWepKeyIndex + 1;
                     actionResultString = ID.ToString();
                     break;
                 case "SetWiFiWEPIndex":
@@ -756,7 +750,7 @@ namespace CrossCOM.FocusLynx
                 // For example, a reading of 18.2 with an offset of -0.5 reports 17.7. With no
                 // probe attached, this throws NotImplementedException.
                 if (TempCompAvailable)
-                    return (myFocuser.CurrentTempC + Convert.ToDouble(myFocuser.GetTempOffset()));
+                    return (myFocuser.CurrentTempC + double.Parse(myFocuser.GetTempOffset(), System.Globalization.CultureInfo.InvariantCulture));
                 throw new NotImplementedException("Cannot read temperature without temperature probe attached.");
             }
         }
@@ -858,8 +852,7 @@ namespace CrossCOM.FocusLynx
         {
             if (!Connected)
                 throw new NotConnectedException("Operation cannot be completed. Device is not connected.");
-            // The position is passed on unchanged, with no Reverse mirroring like the one in
-            // SyncPosition.
+            // The position is passed on unchanged; the hub applies Reverse itself.
             myFocuser.MoveAbsolute(Position);
         }
 

@@ -8,12 +8,9 @@ namespace CrossCOM.Utilities
     {
         private readonly string driverVersion;
 
-        /// <summary>
-        /// The version is taken from this assembly rather than from the attribute usage.
-        /// </summary>
         public DriverVersionAttribute(string version)
         {
-            driverVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString().Substring(0, 3);
+            driverVersion = version;
         }
 
         public string GetDriverVersion()

@@ -3,6 +3,7 @@
 // a System.Net.HttpListener to Web API's own HttpServer.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Threading;
@@ -68,8 +69,13 @@ namespace Microsoft.Owin.Hosting
             typeof(TStartup).GetMethod("Configuration").Invoke(startup, new object[] { app });
 
             HttpListener listener = new HttpListener();
+            Func<string, string> port = url => url.Substring(url.LastIndexOf(':')).TrimEnd('/');
+            List<string> wildcards = options.Urls.Where(url => url.Contains("://+:") || url.Contains("://*:")).ToList();
             foreach (string url in options.Urls)
             {
+                // A wildcard host ("+" or "*") answers every address of its port, and Mono cannot
+                // bind one host of a port that a wildcard already holds.
+                if (!wildcards.Contains(url) && wildcards.Exists(wildcard => port(wildcard) == port(url))) continue;
                 listener.Prefixes.Add(url.EndsWith("/") ? url : url + "/");
             }
             listener.Start();

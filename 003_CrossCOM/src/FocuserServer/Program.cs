@@ -117,7 +117,7 @@ namespace CrossCOM.FocuserServer
                     {
                         // Urls.Add does not bind, so a missing permission shows up as an exception
                         // from WebApp.Start, not from this block.
-                        options.Urls.Add("http://127.0.0.1:" + ServerSettings.Default.Port);
+                        options.Urls.Add("http://+:" + ServerSettings.Default.Port);
                     }
                     catch (Exception ex)
                     {

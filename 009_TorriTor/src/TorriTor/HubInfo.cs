@@ -41,8 +41,7 @@ namespace TorriTor
             Version desiredOne = new Version("1.0.8");
             if (HubFirmwareVersion >= desiredOne)
             {
-                // The hub reports "0" when DHCP is on, the reverse of the other flags here.
-                IsDHCPOn = (data[index++].Substring(startPosition) == "0");
+                IsDHCPOn = (data[index++].Substring(startPosition) == "1");
             }
 
             WiFiModuleAttached = (data[index++].Substring(startPosition) == "1");

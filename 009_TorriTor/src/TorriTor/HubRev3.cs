@@ -1423,9 +1423,8 @@ namespace TorriTor
                 }
                 catch
                 {
-                    // A failed attempt throws out of ConnectHub, so the loop waits only 10 ms
-                    // before retrying; 15 fast failures can end the loop well under a second.
-                    Thread.Sleep(10);
+                    // A failed attempt throws out of ConnectHub; wait before the next one.
+                    Thread.Sleep(3000);
                 }
             }
             // Cleared whether or not any attempt succeeded, so after 15 failures IsHubConnected
