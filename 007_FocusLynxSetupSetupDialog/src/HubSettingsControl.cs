@@ -422,14 +422,12 @@ namespace FocusLynxSetup.SetupDialog
 
                 try
                 {
-                    // A DNS failure aborts the search only for wired. For WiFi, the second host
-                    // name and UDP discovery can still find devices.
+                    // A DNS failure leaves the search to the second host name (WiFi) and UDP
+                    // discovery.
                     ips = Dns.GetHostAddresses(hostName).ToList();
                 }
                 catch
                 {
-                    if (!WiFi_RB.Checked)
-                        throw;
                 }
 
                 if (WiFi_RB.Checked)

@@ -281,7 +281,7 @@ namespace FocusLynxSetup.SetupDialog
                 }
                 else
                 {
-                    MessageBox.Show("You must input a WEP Index between 0 and 3.", "Invalid WEP Index");
+                    MessageBox.Show("You must input a WEP Index between 1 and 4.", "Invalid WEP Index");
                     return;
                 }
             }

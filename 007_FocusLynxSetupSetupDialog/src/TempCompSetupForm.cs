@@ -99,6 +99,12 @@ namespace FocusLynxSetup.SetupDialog
                     // Any reply other than A to E aborts loading the form.
                     throw new ApplicationException("Unknown temp comp mode returned from device.");
             }
+
+            // Only edits made after the values were filled in count as unsaved changes.
+            foreach (Control con in CoeffPanel.Controls.Cast<Control>().Concat(IntPanel.Controls.Cast<Control>()).Concat(DescriptionPanel.Controls.Cast<Control>()))
+            {
+                con.TextChanged += (s, args) => EditingValues = true;
+            }
         }
 
         /// <summary>
@@ -182,6 +188,7 @@ namespace FocusLynxSetup.SetupDialog
                 if (OriginalNames[2] != NameC.Text) { my_focuser.Action("SetTempCoeffName", "C|" + NameC.Text); }
                 if (OriginalNames[3] != NameD.Text) { my_focuser.Action("SetTempCoeffName", "D|" + NameD.Text); }
                 if (OriginalNames[4] != NameE.Text) { my_focuser.Action("SetTempCoeffName", "E|" + NameE.Text); }
+                EditingValues = false;
 
 
             }

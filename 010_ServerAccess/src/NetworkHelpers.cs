@@ -77,7 +77,7 @@ namespace ServerAccess
             do
             { //Poll the server until it answers
 
-                if (RemoteFileExists(TestString, 250))
+                if (RemoteFileExists(testpath, 250))
                 {
                     return true;
                 }
