@@ -30,7 +30,7 @@ namespace HubStandIn
         // The made-up networks a WiFi scan finds: SSID, security mode, net type, signal strength.
         static readonly (string Ssid, int Security, int Type, int Signal)[] Networks =
         {
-            ("ObservatoryNet", 4, 1, 78), ("Backyard-Guest", 0, 1, 52), ("DomeWiFi", 3, 1, 64), ("OldRouter", 1, 2, 31)
+            ("ObservatoryNet", 9, 1, 78), ("Backyard-Guest", 0, 1, 52), ("DomeWiFi", 5, 1, 64), ("OldRouter", 1, 2, 31)
         };
 
         readonly object gate = new object();
@@ -293,7 +293,7 @@ namespace HubStandIn
         void WiFiDefaults()
         {
             ssid = "ObservatoryNet";
-            securityMode = "D";
+            securityMode = "B";
             securityKey = "stand-in-wpa2-key";
             wepIndex = 0;
             wifiIp.Defaults("192.168.1.51");
@@ -355,7 +355,7 @@ namespace HubStandIn
 
         /// <summary>
         /// HUB INFO has no keys: each line is an 11-character label ("xxxxxxxx = "), then the value,
-        /// in a fixed order. The "StaticIP" value is 0 when DHCP is on, as the client expects.
+        /// in a fixed order. The DHCP value is 1 when DHCP is on.
         /// </summary>
         string HubInfoBlock()
         {
@@ -363,7 +363,7 @@ namespace HubStandIn
             Line(sb, "Hub FVer", "2.2.4");
             Line(sb, "Sleeping", "0");
             Line(sb, "Wired IP", IpConfig.Current);
-            Line(sb, "StaticIP", Bit(!hubIp.Dhcp));
+            Line(sb, "DHCP On ", Bit(hubIp.Dhcp));
             Line(sb, "WF Atchd", "1");
             Line(sb, "WF Conn ", "1");
             Line(sb, "WF FVer ", "2.2.0");
