@@ -80,7 +80,7 @@ namespace CrossCOM.FocusLynx.Tests
             Assert.True(focuser.Temperature > -100);
             Assert.Equal("CrossCOM.FocusLynx1.Focuser", focuser.Name);
             Assert.StartsWith("This driver is written by", focuser.Description);
-            Assert.Equal(("3.0", "CrossCOM.FocusLynx1.Focuser", "FocusLynx Focuser 1"), (focuser.DriverVersion, focuser.DriverName, focuser.FriendlyName));
+            Assert.Equal(("3.0.0", "CrossCOM.FocusLynx1.Focuser", "FocusLynx Focuser 1"), (focuser.DriverVersion, focuser.DriverName, focuser.FriendlyName));
             Assert.StartsWith("This driver is served", focuser.DriverInfo);
             focuser.Halt();
             focuser.Home();
@@ -139,13 +139,16 @@ namespace CrossCOM.FocusLynx.Tests
             {
                 if (!(form is SetupServerConnectionForm)) return false;
                 ((Button)form.Controls.Find("buttonTestConnection", true)[0]).PerformClick();
-                ((NumericUpDown)form.Controls.Find("numericUpDownPortNumber", true)[0]).Value = fixture.Port;
                 ((Button)form.Controls.Find("buttonOK", true)[0]).PerformClick();
+                // Restart Server waits for the server at the port typed in the form, not the saved one.
+                ((NumericUpDown)form.Controls.Find("numericUpDownPortNumber", true)[0]).Value = fixture.Port;
+                ((Button)form.Controls.Find("buttonRestartServer", true)[0]).PerformClick();
                 return form.IsDisposed || !form.Visible;
             });
 
             Assert.Equal("Unable to connect to the remote server. Starting the server connection form.", messages[0]);
             Assert.StartsWith("Could not find the server.", messages[1]);
+            Assert.Equal(new[] { "The system was unable to connect to the Focuser server. Do you still want to save your settings?" }, messages.Skip(2));
             Assert.Equal(fixture.Port, InstancedSettings.Settings.PortNumber);
         }
 

@@ -51,7 +51,7 @@ namespace CrossCOM.FocusLynx.Tests
         [Fact]
         public void HubInfoLinesAreReadInOrderByFirmware()
         {
-            List<string> current = new List<string> { "Hub FVer = 2.2.4", "Sleeping = 0", "Wired IP = 10.0.0.5", "DHCPisOn = 0", "WF Atchd = 1", "WF Conn  = 1", "WF FVer  = 1.0.3", "WF FV OK = 1", "WF SSID  = Home", "WF IP    = 10.0.0.6", "WF SecMd = D", "WF SecKy = secret", "WF WepKI = 2" };
+            List<string> current = new List<string> { "Hub FVer = 2.2.4", "Sleeping = 0", "Wired IP = 10.0.0.5", "DHCPisOn = 1", "WF Atchd = 1", "WF Conn  = 1", "WF FVer  = 1.0.3", "WF FV OK = 1", "WF SSID  = Home", "WF IP    = 10.0.0.6", "WF SecMd = D", "WF SecKy = secret", "WF WepKI = 2" };
             HubInfo info = new HubInfo(current);
             Assert.Equal((new Version(2, 2, 4), false, "10.0.0.5", true, "Home", "10.0.0.6", "D", "secret", 2),
                 (info.HubFirmwareVersion, info.IsInSleepMode, info.WiredIPAddress.ToString(), info.IsDHCPOn, info.WiFiNetworkSSID, info.WiFiIPAddress.ToString(), info.WiFiNetworkSecurityMode, info.WiFiNetworkSecurityKey, info.WiFiNetworkWepKeyIndex));

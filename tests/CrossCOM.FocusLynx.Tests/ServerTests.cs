@@ -135,7 +135,7 @@ namespace CrossCOM.FocusLynx.Tests
             }
             Assert.Equal("\"CrossCOM.FocusLynx2.Focuser\"", Server.Get(Focuser2Guid + "/0/Name/"));
             Assert.Equal("\"FocusLynx Focuser 2\"", Server.Get(Focuser2Guid + "/0/FriendlyName/"));
-            Assert.Equal("\"3.0\"", Server.Get(Focuser2Guid + "/0/DriverVersion/"));
+            Assert.Equal("\"3.0.0\"", Server.Get(Focuser2Guid + "/0/DriverVersion/"));
             Assert.Equal("\"" + Focuser2Guid + "\"", Server.Get(Focuser2Guid + "/0/DriverGUID/"));
             foreach (string member in new[] { "Description", "DriverInfo", "DriverName" })
             {
@@ -195,8 +195,12 @@ namespace CrossCOM.FocusLynx.Tests
             Assert.Equal("-1.5", Server.Action(Focuser2Guid, "GetTempOffset"));
             Assert.Equal("TWO", Server.Action(Focuser2Guid, "GetFocuserNumber"));
 
+            // The hub applies Reverse itself, so the position is synced as given.
+            Server.Put(Focuser2Guid + "/0/Reverse/", "true");
+            Eventually(() => Server.Get(Focuser2Guid + "/0/Reverse/") == "true");
             Server.Action(Focuser2Guid, "SyncPosition", "1234");
             Eventually(() => Server.Get(Focuser2Guid + "/0/Position/") == "1234");
+            Server.Put(Focuser2Guid + "/0/Reverse/", "false");
             Server.Action(Focuser2Guid, "SetTempCompIntercept", "C|-4321");
             Server.Action(Focuser2Guid, "SetStepSize", "1.5");
             Eventually(() => Server.Action(Focuser2Guid, "GetTempCompIntercept", "C") == "-4321" && Server.Get(Focuser2Guid + "/0/StepSize/") == "1.5");
@@ -214,6 +218,7 @@ namespace CrossCOM.FocusLynx.Tests
             Assert.Equal("", PostAction(Focuser1Guid, "ConfigureHubIPSettings", IPSettings.Serialize(settings)));
             Eventually(() => IPSettings.Deserialize<IPSettings>(Server.Action(Focuser1Guid, "GetHubIPData")).StaticIP.ToString() == "10.0.0.77", 40);
             Assert.False(IPSettings.Deserialize<IPSettings>(Server.Action(Focuser1Guid, "GetHubIPData")).DHCP);
+            Eventually(() => Server.Action(Focuser1Guid, "GetDHCPState") == "False");
 
             Assert.Contains("must be disconnected", Server.Error(Focuser1Guid + "/0/Action/SetConnectionType/Serial"));
 
@@ -245,7 +250,7 @@ namespace CrossCOM.FocusLynx.Tests
             Eventually(() => Server.Action(Focuser1Guid, "GetWiFiNetworkName") == "Observatory", 40);
             Assert.Equal("D", Server.Action(Focuser1Guid, "GetWiFiSecurityType"));
             Assert.Equal("a key that is longer than sixteen characters", Server.Action(Focuser1Guid, "GetWiFiSecurityKey"));
-            Assert.Equal("1", Server.Action(Focuser1Guid, "GetWiFiWEPIndex"));
+            Assert.Equal("2", Server.Action(Focuser1Guid, "GetWiFiWEPIndex"));
 
             Server.Action(Focuser1Guid, "PerformWiFiScan");
             WiFiScanResult first = WiFiScanResult.Deserialize<WiFiScanResult>(Server.Action(Focuser1Guid, "GetCurrentBufferedScan"));

@@ -90,6 +90,11 @@ namespace CrossCOM.FocusLynx.Tests
                 Image greyLight = Field<PictureBox>(hub, "PowerLight").Image;
 
                 Field<RadioButton>(hub, "EthernetRB").Checked = true;
+                // The name lookup fails on this machine without a query (RES_OPTIONS), and
+                // discovery still finds the stand-in.
+                Assert.Equal("attempts:0", Environment.GetEnvironmentVariable("RES_OPTIONS"));
+                Field<Button>(hub, "RefreshDeviceListBTN").PerformClick();
+                Assert.Equal(new[] { "127.0.0.1" }, Field<ComboBox>(hub, "IPAddrCB").Items.Cast<string>());
                 Field<ComboBox>(hub, "IPAddrCB").Text = "127.0.0.1";
                 Field<Button>(hub, "ConnectBTN").PerformClick();
                 Assert.Equal("2.2.4", Field<Label>(hub, "firmVerLbl").Text);
@@ -145,6 +150,9 @@ namespace CrossCOM.FocusLynx.Tests
                 Answer answer = WhenShown(f => f is TempCompSetupForm, form =>
                 {
                     Field<TextBox>(form, "CoeffC").Text = coefficient.ToString();
+                    // Close asks before it drops an edit that was not applied; answered No, it stays.
+                    List<string> asked = Ui.Drive(() => Field<Button>(form, "CloseBTN").PerformClick(), other => true);
+                    Assert.Equal(new[] { "It appears as though you may have unsaved changes. Would you like to exit anyways?" }, asked);
                     Field<Button>(form, "ApplyBTN").PerformClick();
                     Field<Button>(form, "CloseBTN").PerformClick();
                 });
