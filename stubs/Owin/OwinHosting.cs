@@ -70,10 +70,10 @@ namespace Microsoft.Owin.Hosting
 
             HttpListener listener = new HttpListener();
             Func<string, string> port = url => url.Substring(url.LastIndexOf(':')).TrimEnd('/');
-            List<string> wildcards = options.Urls.Where(url => url.Contains("://+:") || url.Contains("://*:")).ToList();
+            List<string> wildcards = options.Urls.Where(url => url.Contains("://+:")).ToList();
             foreach (string url in options.Urls)
             {
-                // A wildcard host ("+" or "*") answers every address of its port, and Mono cannot
+                // A wildcard host ("+") answers every address of its port, and Mono cannot
                 // bind one host of a port that a wildcard already holds.
                 if (!wildcards.Contains(url) && wildcards.Exists(wildcard => port(wildcard) == port(url))) continue;
                 listener.Prefixes.Add(url.EndsWith("/") ? url : url + "/");
