@@ -604,9 +604,9 @@ namespace ServerAccess
         {
             try
             {
-                // The command is put into the path without encoding, so a '/' or '?' in it changes
-                // the route. Raw becomes "True" or "False".
-                ApiAccess.Access.Get(this.ApiString + "CommandBlind/" + Command + "/" + Raw + "/");
+                // The command is encoded as Action's parameters are, so a '?' or '#' in it stays in
+                // its path segment. Raw becomes "True" or "False".
+                ApiAccess.Access.Get(this.ApiString + "CommandBlind/" + WebUtility.UrlEncode(Command) + "/" + Raw + "/");
             }
             catch
             {
@@ -618,7 +618,7 @@ namespace ServerAccess
         {
             try
             {
-                return ApiAccess.Access.Get<bool>(this.ApiString + "CommandBool/" + Command + "/" + Raw + "/");
+                return ApiAccess.Access.Get<bool>(this.ApiString + "CommandBool/" + WebUtility.UrlEncode(Command) + "/" + Raw + "/");
             }
             catch
             {
@@ -630,7 +630,7 @@ namespace ServerAccess
         {
             try
             {
-                return ApiAccess.Access.Get(this.ApiString + "CommandString/" + Command + "/" + Raw + "/");
+                return ApiAccess.Access.Get(this.ApiString + "CommandString/" + WebUtility.UrlEncode(Command) + "/" + Raw + "/");
             }
             catch
             {

@@ -109,7 +109,9 @@ namespace Microsoft.Owin.Hosting
         {
             try
             {
-                HttpRequestMessage request = new HttpRequestMessage(new HttpMethod(context.Request.HttpMethod), context.Request.Url);
+                // Mono's Request.Url has the path decoded, so an encoded '?' or '#' would end it;
+                // the raw URL keeps the path as the client sent it.
+                HttpRequestMessage request = new HttpRequestMessage(new HttpMethod(context.Request.HttpMethod), new Uri(context.Request.Url, context.Request.RawUrl));
                 if (context.Request.HasEntityBody)
                 {
                     request.Content = new StreamContent(context.Request.InputStream);

@@ -122,6 +122,8 @@ namespace CrossCOM.FocusLynx.Tests
             Eventually(() => IPSettings.Deserialize<IPSettings>(focuser.Action("GetWiFiIPData", "")).StaticIP.ToString() == "10.1.2.3", 40);
 
             Assert.Equal("An invalid IP address was specified.", Assert.ThrowsAny<Exception>(() => focuser.Action("SetWiredConnectionIPAddress", "hub.local")).Message);
+            // A command with "?" and "#" in it reaches the driver, which takes no commands.
+            Assert.Equal("The method or operation is not implemented.", Assert.ThrowsAny<Exception>(() => focuser.CommandString("F1HALT? #2", false)).Message);
             focuser.Connected = false;
             Assert.Equal("Operation cannot be completed. Device is not connected.", Assert.ThrowsAny<Exception>(() => focuser.Position).Message);
         }

@@ -147,6 +147,9 @@ namespace CrossCOM.FocusLynx.Tests
             Server.Get("Add/" + Focuser1Guid + "/");
             Assert.Contains("NotConnectedException", Server.Error(Focuser1Guid + "/1/Position/"));
             Server.Delete("Delete/Instance/" + Focuser1Guid + "/1");
+            // The setup dialog's errors reach the client too, once the call has ended.
+            Assert.Contains("Key not found", Server.Error(Focuser1Guid + "/1/SetupDialog/"));
+            Assert.Contains("NotImplementedException", Server.Error(Focuser1Guid + "/0/SetupDialog/"));
         }
 
         [Fact]

@@ -88,7 +88,7 @@ namespace CrossCOM.FocuserServer
 
         // CrossCOM/FocusLynx/V1/api/Focuser/57f8b2d0-2f9a-422f-abd6-962f77da65b4/0/SetupDialog
         [Route("CrossCOM/FocusLynx/V1/api/Focuser/{driverGUID}/{instanceID}/SetupDialog/")]
-        public async void GetSetupDialog(string driverGUID, int instanceID)
+        public async Task GetSetupDialog(string driverGUID, int instanceID)
         {
             try
             {
@@ -801,7 +801,7 @@ namespace CrossCOM.FocuserServer
             {
                 var focuserInstance =
                     FocuserStorage.FocuserInstances.GetValue(new FocuserInstance(new Guid(driverGUID), instanceID));
-                focuserInstance.Focuser.CommandBlind(command, raw);
+                focuserInstance.Focuser.CommandBlind(WebUtility.UrlDecode(command), raw);
             }
             catch (Exception ex)
             {
@@ -817,7 +817,7 @@ namespace CrossCOM.FocuserServer
             {
                 var focuserInstance =
                     FocuserStorage.FocuserInstances.GetValue(new FocuserInstance(new Guid(driverGUID), instanceID));
-                return focuserInstance.Focuser.CommandBool(command, raw);
+                return focuserInstance.Focuser.CommandBool(WebUtility.UrlDecode(command), raw);
             }
             catch (Exception ex)
             {
@@ -833,7 +833,7 @@ namespace CrossCOM.FocuserServer
             {
                 var focuserInstance =
                     FocuserStorage.FocuserInstances.GetValue(new FocuserInstance(new Guid(driverGUID), instanceID));
-                return focuserInstance.Focuser.CommandString(command, raw);
+                return focuserInstance.Focuser.CommandString(WebUtility.UrlDecode(command), raw);
             }
             catch (Exception ex)
             {
