@@ -241,7 +241,7 @@ namespace HubStandIn
             if ((a = Arg(body, "SWWI")) != null) { wepIndex = Range(Num(a), 0, 3); return Set; }
             if ((a = Arg(body, "SIPH")) != null) { hubPending.Ip = Octet(hubPending.Ip, a); return Set; }
             if ((a = Arg(body, "SMVH")) != null) { hubPending.Mask = Octet(hubPending.Mask, a); return Set; }
-            if ((a = Arg(body, "SETSIP")) != null) { hubPending.Ip = Address(a); return Set; }
+            if ((a = Arg(body, "SETHIP")) != null) { hubPending.Ip = Address(a); return Set; }
             if ((a = Arg(body, "SETHSM")) != null) { hubPending.Mask = Address(a); return Set; }
             if ((a = Arg(body, "SETHSG")) != null) { hubPending.Gateway = Address(a); return Set; }
             if ((a = Arg(body, "SETHSD")) != null) { hubPending.Dhcp = Flag(a); return Set; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using FocusLynx.DataTypes;
 using FocusLynxTypes.Shared;
@@ -109,6 +110,23 @@ namespace CrossCOM.FocusLynx.Tests
 
             Assert.Equal(new[] { "Curr Pos = 5" }, status2.Single());
             Assert.Equal(new[] { "StepSize = 1" }, tempComp1.Single());
+        }
+
+        [Fact]
+        public void AConnectionAfterALostOneHasItsOwnFourSecondsOfSilence()
+        {
+            LineFeeder feeder = new LineFeeder();
+            Stopwatch silence = new Stopwatch();
+            List<double> lost = new List<double>();
+            feeder.ConnectionTimeout += () => lost.Add(silence.Elapsed.TotalSeconds);
+            for (int connection = 1; connection <= 2; connection++)
+            {
+                silence.Restart();
+                feeder.CreateAndConnect();
+                feeder.AutoRefreshDeviceInfo = true;
+                ServerProcess.Eventually(() => lost.Count == connection, 15);
+            }
+            Assert.All(lost, seconds => Assert.InRange(seconds, 3, 8));
         }
 
         [Fact]

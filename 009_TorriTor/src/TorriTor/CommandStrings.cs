@@ -74,7 +74,7 @@ namespace TorriTor
         /// <summary>
         /// The hub setters below take effect once SaveHubIPSettings is sent.
         /// </summary>
-        internal const string SetHubIPAddress = "SETSIP";
+        internal const string SetHubIPAddress = "SETHIP";
         internal const string SetHubMask = "SETHSM";
         internal const string SetHubGateway = "SETHSG";
         internal const string SetHubDHCP = "SETHSD";

@@ -325,8 +325,10 @@ namespace TorriTor
         /// </summary>
         public void MoveAbsolute(int newPos)
         {
-            // Only the upper bound is checked, against the cached MaxPosition. For example, 1500
+            // The position must lie between 0 and the cached MaxPosition. For example, 1500
             // becomes "<F1MA001500>".
+            if (newPos < 0)
+                throw new ArgumentOutOfRangeException("Invalid Position Request. This focuser cannot move below 0 steps");
             if ((newPos) > this.MaxPosition)
                 throw new ArgumentOutOfRangeException("Invalid Position Request. This focuser cannot move beyond " + this.LastFocuserConfig.MaxPosition + " steps");
             if (this.DeviceType == "ZZ")

@@ -413,7 +413,7 @@ namespace TorriTor
             public void ConfigureHubIPSettings(IPAddress staticIP, IPAddress staticMask, IPAddress staticGateway, Boolean staticDHCPon)
             {
                 //Set the four new parameters
-                SetIPValue("SETSIP", staticIP);
+                SetIPValue("SETHIP", staticIP);
                 SetIPValue("SETHSM", staticMask);
                 SetIPValue("SETHSG", staticGateway);
                 SetDHCPValue("SETHSD", staticDHCPon);

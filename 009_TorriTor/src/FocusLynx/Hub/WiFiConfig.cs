@@ -106,11 +106,11 @@ namespace FocusLynx.DataTypes {
         const int MIN_MS_BETWEEN_CMDS = 200;
 
         protected System.Threading.ManualResetEvent connectResetEvent;
-        readonly System.Collections.Generic.Queue<FocuserManualResetEvent> pendingMoveAcks = new System.Collections.Generic.Queue<FocuserManualResetEvent>();
-        readonly System.Collections.Generic.Queue<FocuserManualResetEvent> pendingSetAcks = new System.Collections.Generic.Queue<FocuserManualResetEvent>();
-        readonly System.Collections.Generic.Queue<FocuserManualResetEvent> pendingHomeAcks = new System.Collections.Generic.Queue<FocuserManualResetEvent>();
-        readonly System.Collections.Generic.Queue<FocuserManualResetEvent> pendingHaltAcks = new System.Collections.Generic.Queue<FocuserManualResetEvent>();
-        readonly System.Collections.Generic.Queue<string> pendingCommands = new System.Collections.Generic.Queue<string>();
+        readonly System.Collections.Concurrent.ConcurrentQueue<FocuserManualResetEvent> pendingMoveAcks = new System.Collections.Concurrent.ConcurrentQueue<FocuserManualResetEvent>();
+        readonly System.Collections.Concurrent.ConcurrentQueue<FocuserManualResetEvent> pendingSetAcks = new System.Collections.Concurrent.ConcurrentQueue<FocuserManualResetEvent>();
+        readonly System.Collections.Concurrent.ConcurrentQueue<FocuserManualResetEvent> pendingHomeAcks = new System.Collections.Concurrent.ConcurrentQueue<FocuserManualResetEvent>();
+        readonly System.Collections.Concurrent.ConcurrentQueue<FocuserManualResetEvent> pendingHaltAcks = new System.Collections.Concurrent.ConcurrentQueue<FocuserManualResetEvent>();
+        readonly System.Collections.Concurrent.ConcurrentQueue<string> pendingCommands = new System.Collections.Concurrent.ConcurrentQueue<string>();
         System.Threading.Thread receiveThread;
         volatile bool autoRefreshDeviceInfo;
         volatile bool exitReceiveThread;
@@ -188,6 +188,7 @@ namespace FocusLynx.DataTypes {
             interpreterState = InterpreterState.Idle;
             responseType = InterpreterResponseType.NONE;
             responseData.Clear();
+            disconnectWatchdog = 0;
 
             // If the receive thread is still alive, only the refresh timer is restarted, and no
             // second worker is created.
@@ -266,7 +267,7 @@ namespace FocusLynx.DataTypes {
                         // If there are any pending command strings, send them one at a time.
 
                         if (pendingCommands.Count > 0) {
-                            var c = pendingCommands.Dequeue();
+                            pendingCommands.TryDequeue(out var c);
                             Logger.LogMessage("Now sending command: " + c, CrossCOM.Utilities.LogEventLevel.Debug);
                             SendCmdString(c);
                             timeToSendNextCommand = false;
@@ -363,7 +364,8 @@ namespace FocusLynx.DataTypes {
                 // reply, go out first, one per MIN_MS_BETWEEN_CMDS.
                 while (pendingCommands.Count > 0) {
                     System.Threading.Thread.Sleep(MIN_MS_BETWEEN_CMDS);
-                    SendCmdString(pendingCommands.Dequeue());
+                    pendingCommands.TryDequeue(out var c);
+                    SendCmdString(c);
                 }
             }
             catch (System.Exception ex) {
@@ -481,7 +483,7 @@ namespace FocusLynx.DataTypes {
                             int count = pendingMoveAcks.Count;
                             if (count <= 0) { break; }
 
-                            var dequeuedMREvent = pendingMoveAcks.Dequeue();
+                            pendingMoveAcks.TryDequeue(out var dequeuedMREvent);
                             if (dequeuedMREvent != null) {
                                 if (!dequeuedMREvent.TimeoutOccurred) {
                                     dequeuedMREvent.Set();
@@ -500,7 +502,7 @@ namespace FocusLynx.DataTypes {
                             int count = pendingSetAcks.Count;
                             if (count <= 0) { break; }
 
-                            var dequeuedMREvent = pendingSetAcks.Dequeue();
+                            pendingSetAcks.TryDequeue(out var dequeuedMREvent);
                             if (dequeuedMREvent != null) {
                                 if (!dequeuedMREvent.TimeoutOccurred) {
                                     dequeuedMREvent.Set();
@@ -518,7 +520,7 @@ namespace FocusLynx.DataTypes {
                             int count = pendingHaltAcks.Count;
                             if (count <= 0) { break; }
 
-                            var dequeuedMREvent = pendingHaltAcks.Dequeue();
+                            pendingHaltAcks.TryDequeue(out var dequeuedMREvent);
                             if (dequeuedMREvent != null) {
                                 if (!dequeuedMREvent.TimeoutOccurred) {
                                     dequeuedMREvent.Set();
@@ -536,7 +538,7 @@ namespace FocusLynx.DataTypes {
                             int count = pendingHomeAcks.Count;
                             if (count <= 0) { break; }
 
-                            var dequeuedMREvent = pendingHomeAcks.Dequeue();
+                            pendingHomeAcks.TryDequeue(out var dequeuedMREvent);
                             if (dequeuedMREvent != null) {
                                 if (!dequeuedMREvent.TimeoutOccurred) {
                                     dequeuedMREvent.Set();
@@ -788,7 +790,7 @@ namespace TorriTor {
             if (mySocket == null) {
                 return;
             }
-            if (mySocket.Connected) { mySocket.Close(); }
+            mySocket.Close();
             mySocket = null;
         }
 
