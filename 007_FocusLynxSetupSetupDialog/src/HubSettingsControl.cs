@@ -550,6 +550,7 @@ namespace FocusLynxSetup.SetupDialog
                         if (!portAsList.Contains(ComPortNameCB.Text))
                         {
                             MessageBox.Show("The selected COM port is not currently available on the system. Please choose a different port.", "Port Unavailable");
+                            this.Cursor = Cursors.Default;
                             return;
                         }
 
@@ -586,7 +587,7 @@ namespace FocusLynxSetup.SetupDialog
                         }
                         else
                         {
-                            myFocuser.SetWiredConnectionIPAddress(ipAddr);
+                            myFocuser.SetWiFiConnectionIPAddress(ipAddr);
                             myFocuser.SetConnectionType(TorriTor.ConnectionMethods.WiFi);
                         }
                     }

@@ -148,8 +148,8 @@ namespace FocusLynxSetup.SetupDialog
         }
 
         /// <summary>
-        /// Setting SelectedIndex from code does not raise SelectionChangeCommitted, so only a user
-        /// choice in TypeBox changes whether IndexBox is enabled.
+        /// Setting SelectedIndex from code does not raise SelectionChangeCommitted, so the scanner
+        /// calls this itself after it picks a type.
         /// </summary>
         private void TypeBox_SelectionChangeCommitted(object sender, EventArgs e)
         {
@@ -269,15 +269,13 @@ namespace FocusLynxSetup.SetupDialog
                 }
             }
 
-            // IndexBox is enabled only after the user picks a WEP type, so the index is sent only
-            // for WEP networks.
+            // IndexBox is enabled only while a WEP type is picked, so the index is sent only for
+            // WEP networks.
             if (IndexBox.Enabled == true)
             {
                 if (IndexBox.SelectedItem != null)
                 {
                     myFocuser.Action("SetWiFiWEPIndex", IndexBox.SelectedItem.ToString());
-                    myFocuser.Action("WiFiPushChanges", "");
-                    UpdateWiFiInfo();
                 }
                 else
                 {
@@ -392,6 +390,7 @@ namespace FocusLynxSetup.SetupDialog
                                 TypeBox.SelectedIndex = 1;
                                 break;
                         }
+                        if (TypeBox.SelectedItem != null) TypeBox_SelectionChangeCommitted(TypeBox, EventArgs.Empty);
 
                         // The highlight prompts for a key after a scan, and KeyBox_KeyDown clears
                         // it on the first keystroke.

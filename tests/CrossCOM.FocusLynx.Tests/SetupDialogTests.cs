@@ -186,6 +186,7 @@ namespace CrossCOM.FocusLynx.Tests
             {
                 HubSettingsControl hub = (HubSettingsControl)host.Controls[0];
                 string status = null, picked = null, currentIP = null;
+                bool indexEnabled = false;
                 List<string> listed = new List<string>();
                 Answer answer = WhenShown(f => f is NetworkConfigForm, wifi =>
                 {
@@ -195,12 +196,13 @@ namespace CrossCOM.FocusLynx.Tests
                         ListView networks = Field<ListView>(form, "NetworksLV");
                         PumpUntil(() => networks.Items.Count > 0);
                         listed.AddRange(networks.Items.Cast<ListViewItem>().Select(i => i.Text));
-                        networks.Items.Cast<ListViewItem>().First(i => i.Text == "DomeWiFi").Selected = true;
+                        networks.Items.Cast<ListViewItem>().First(i => i.Text == "OldRouter").Selected = true;
                         Field<Button>(form, "OKBTN").PerformClick();
                     });
                     Field<Button>(wifi, "buttonScan").PerformClick();
                     scanner.Check();
-                    picked = Field<TextBox>(wifi, "NameBox").Text;
+                    picked = Field<TextBox>(wifi, "NameBox").Text + " " + Field<ComboBox>(wifi, "TypeBox").SelectedItem;
+                    indexEnabled = Field<Control>(wifi, "IndexBox").Enabled;
 
                     Answer staticIP = WhenShown(f => f is WiFiIPSettings, form =>
                     {
@@ -218,7 +220,9 @@ namespace CrossCOM.FocusLynx.Tests
                 answer.Check();
                 Assert.Equal("Connected and Functioning Properly", status);
                 Assert.Equal(new[] { "ObservatoryNet", "Backyard-Guest", "DomeWiFi", "OldRouter" }, listed);
-                Assert.Equal("DomeWiFi", picked);
+                // A scanned WEP network takes a WEP index, as one picked by hand does.
+                Assert.Equal("OldRouter WEP-40", picked);
+                Assert.True(indexEnabled);
                 Assert.Equal("127.0.0.1", currentIP);
 
                 // Applying a network ends with the hub disconnected and a message to reconnect.
