@@ -68,6 +68,7 @@ namespace ServerAccess
             try
             {
                 Process process = Process.GetCurrentProcess();
+                ProcessName = process.ProcessName;
 
                 Process[] processes = Process.GetProcesses();
                 var processStartTimes = new List<DateTime>();
@@ -78,13 +79,14 @@ namespace ServerAccess
                     {
                         processStartTimes.Add(p.StartTime);
                     }
+                    p.Dispose();
                 }
 
                 processStartTimes.Sort();
 
-                ProcessName = process.ProcessName;
                 // Two copies that started at exactly the same time get the same index.
-                InstanceID = processStartTimes.IndexOf(Process.GetProcessById(process.Id).StartTime);
+                using (Process self = Process.GetProcessById(process.Id)) InstanceID = processStartTimes.IndexOf(self.StartTime);
+                process.Dispose();
             }
             catch 
             {

@@ -69,6 +69,7 @@ namespace ServerAccess
             }
 
             process.Start();
+            process.Dispose();
 
             var x = 0; //Sleep 10 ms
             Thread.Sleep(10);
