@@ -1,5 +1,7 @@
 using System.Diagnostics;
+using System.Linq;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using Xunit;
 using static CrossCOM.FocusLynx.Tests.ServerProcess;
@@ -17,8 +19,12 @@ namespace CrossCOM.FocusLynx.Tests
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            using (ServerProcess server = ServerProcess.Start(port))
+            using (ServerProcess server = ServerProcess.Start(port, "-UseRemoteIP"))
             {
+                // -UseRemoteIP also serves on this machine's own network address.
+                IPAddress own = NetworkInterface.GetAllNetworkInterfaces().SelectMany(n => n.GetIPProperties().UnicastAddresses).Select(u => u.Address)
+                    .First(a => a.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a));
+                Assert.Contains(Focuser1Guid, server.Get("http://" + own + ":" + port + "/CrossCOM/FocusLynx/V1/api/Focuser/Instances/Default/"));
                 server.Action(Focuser1Guid, "SetWiredConnectionIPAddress", "127.0.0.1");
                 server.Action(Focuser1Guid, "SetConnectionType", "WiredEthernet");
                 server.Put(Focuser1Guid + "/0/Connected/", "true");

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
@@ -67,12 +68,13 @@ namespace CrossCOM.FocusLynx.Tests
         }
 
         /// <summary>
-        /// Starts a server on the port with no saved instances or hub settings, as on a first start.
+        /// Starts a server on the port, configured with the options, with no saved instances or hub
+        /// settings, as on a first start.
         /// </summary>
-        internal static ServerProcess Start(int port = Port)
+        internal static ServerProcess Start(int port = Port, params string[] options)
         {
             StartHub();
-            Run("-Config", "-Reset", "-Port:" + port);
+            Run(new[] { "-Config", "-Reset", "-Port:" + port }.Concat(options).ToArray());
             if (Directory.Exists(DataPath + "FocuserData")) Directory.Delete(DataPath + "FocuserData", true);
             ServerProcess server = new ServerProcess(Launch(), port);
             for (int i = 0; i < 100 && !server.Process.HasExited; i++)
@@ -92,6 +94,16 @@ namespace CrossCOM.FocusLynx.Tests
             if (hub != null) return;
             try { hub = HubStandIn.Hub.Start(); }
             catch (SocketException) { /* a stand-in started by hand already listens */ }
+        }
+
+        /// <summary>
+        /// Closes the hub stand-in and every link to it, and starts it again after the pause.
+        /// </summary>
+        internal static void RestartHub(int pauseMilliseconds)
+        {
+            hub.Dispose();
+            Thread.Sleep(pauseMilliseconds);
+            hub = HubStandIn.Hub.Start();
         }
 
         private static Process Launch(params string[] args)

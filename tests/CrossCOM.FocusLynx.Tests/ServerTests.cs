@@ -99,6 +99,7 @@ namespace CrossCOM.FocusLynx.Tests
 
             string unknown = Guid.NewGuid().ToString();
             Assert.Contains("Unknown Driver GUID", Server.Error("Add/" + unknown + "/"));
+            Assert.Contains("Unknown Driver GUID", Server.Error(unknown + "/0/Connected/"));
             Assert.DoesNotContain(unknown, Server.Get(""));
             Assert.Contains("Unknown Driver GUID", Server.Error("Add/" + unknown + "/"));
 
@@ -119,6 +120,14 @@ namespace CrossCOM.FocusLynx.Tests
             Assert.Equal("true", Server.Get(Focuser2Guid + "/0/Connected/"));
             Assert.Equal("WiredEthernet", Server.Action(Focuser2Guid, "GetConnectionType"));
             Assert.Equal("127.0.0.1", Server.Action(Focuser2Guid, "GetSavedIPAddress"));
+
+            // A lost link is tried again every 3 s, so a hub that is back within seconds connects.
+            RestartHub(6000);
+            Eventually(() =>
+            {
+                try { Server.Put(Focuser1Guid + "/0/Move/", "777"); return Server.Get(Focuser1Guid + "/0/Position/") == "777"; }
+                catch (System.Net.Http.HttpRequestException) { return false; }
+            }, 45);
         }
 
         [Fact]
