@@ -48,14 +48,13 @@ namespace CrossCOM.DriverAccess
         private static IFocuser TryLoadAssembly(string fileName, string className, int instanceID)
         {
             // Resolved next to the executable, not the working directory.
-            string filename = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName);
-            if (File.Exists(filename))
+            string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName);
+            if (File.Exists(filePath))
             {
-                var assembly = Assembly.LoadFrom(filename);
+                var assembly = Assembly.LoadFrom(filePath);
                 // The driver class must have a constructor taking the instance number; if the type
                 // is not found, GetType returns null and CreateInstance throws.
-                var client = (IFocuser)Activator.CreateInstance(assembly.GetType(className), instanceID);
-                return client;
+                return (IFocuser)Activator.CreateInstance(assembly.GetType(className), instanceID);
             }
 
             throw new FileNotFoundException("Unable to load needed DLL: " + fileName + Environment.NewLine + "Please run the installer to repair the installation.");
@@ -63,10 +62,10 @@ namespace CrossCOM.DriverAccess
 
         private static DriverDetails TryGetDriverDetails(string fileName, string className)
         {
-            string filename = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName);
-            if (File.Exists(filename))
+            string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName);
+            if (File.Exists(filePath))
             {
-                var assembly = Assembly.LoadFrom(filename);
+                var assembly = Assembly.LoadFrom(filePath);
                 Type iType = assembly.GetType(className);
 
                 return new DriverDetails(AttributeAccess.GetDescription(iType), AttributeAccess.GetDriverInfo(iType), AttributeAccess.GetDriverVersion(iType), AttributeAccess.GetDriverName(iType), AttributeAccess.GetFriendlyName(iType), AttributeAccess.GetDriverGuid(iType));

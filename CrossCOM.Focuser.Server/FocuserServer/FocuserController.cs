@@ -128,12 +128,12 @@ namespace CrossCOM.FocuserServer
         {
             try
             {
-                var o = FocuserStorage.AddNewInstance(new Guid(driverGUID));
+                var instance = FocuserStorage.AddNewInstance(new Guid(driverGUID));
                 if (FocuserStorage.FocuserInstanceIDs.Count == 1)
-                    if (FocuserStorage.FocuserInstanceIDs.Contains(o))
-                        FocuserStorage.DefaultInstance = o;
+                    if (FocuserStorage.FocuserInstanceIDs.Contains(instance))
+                        FocuserStorage.DefaultInstance = instance;
 
-                return o;
+                return instance;
             }
             catch (Exception ex)
             {
@@ -148,15 +148,15 @@ namespace CrossCOM.FocuserServer
         {
             try
             {
-                var o = new FocuserInstance(new Guid(driverGUID), instanceID);
-                if (FocuserStorage.FocuserInstanceIDs.Contains(o))
+                var instance = new FocuserInstance(new Guid(driverGUID), instanceID);
+                if (FocuserStorage.FocuserInstanceIDs.Contains(instance))
                 {
-                    FocuserStorage.FocuserInstanceIDs.Remove(o);
-                    FocuserStorage.FocuserInstances.RemoveValue(o);
+                    FocuserStorage.FocuserInstanceIDs.Remove(instance);
+                    FocuserStorage.FocuserInstances.RemoveValue(instance);
                     FocuserStorage.SaveInstances();
                 }
 
-                return o;
+                return instance;
 
             }
             catch (Exception ex)
@@ -760,12 +760,12 @@ namespace CrossCOM.FocuserServer
                 var focuserInstance =
                     FocuserStorage.FocuserInstances.GetValue(new FocuserInstance(new Guid(driverGUID), instanceID));
 
-                var trueResponse = focuserInstance.Focuser.Action(actionName, WebUtility.UrlDecode(actionParameters));
+                var actionResult = focuserInstance.Focuser.Action(actionName, WebUtility.UrlDecode(actionParameters));
 
                 var textResponse = new HttpResponseMessage(HttpStatusCode.Accepted)
                 {
                     RequestMessage = Request,
-                    Content = new StringContent(trueResponse)
+                    Content = new StringContent(actionResult)
                 };
 
                 return new System.Web.Http.Results.ResponseMessageResult(textResponse);

@@ -170,16 +170,16 @@ namespace CrossCOM.FocuserServer
         }
 
         private static readonly Timer timer;
-        private static KeyedList<FocuserInstance, FocuserTimer> riStorage;
+        private static KeyedList<FocuserInstance, FocuserTimer> focuserInstances;
         internal static KeyedList<FocuserInstance, FocuserTimer> FocuserInstances
         {
             get
             {
-                return riStorage;
+                return focuserInstances;
             }
             private set
             {
-                riStorage = value;
+                focuserInstances = value;
             }
         }
 

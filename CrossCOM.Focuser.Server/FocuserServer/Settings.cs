@@ -12,7 +12,7 @@ namespace CrossCOM.FocuserServer
         {
             try
             {
-                Default = FileSerializer.DeSerializeObjectFromFile<Settings>(dataPath + instanceDataFileName);
+                Default = FileSerializer.DeSerializeObjectFromFile<Settings>(dataPath + settingsFileName);
             }
             catch
             {
@@ -29,7 +29,7 @@ namespace CrossCOM.FocuserServer
         {
             try
             {
-                FileSerializer.SerializeObject(Default ?? new Settings(), dataPath + instanceDataFileName);
+                FileSerializer.SerializeObject(Default ?? new Settings(), dataPath + settingsFileName);
             }
             catch (Exception ex)
             {
@@ -45,7 +45,7 @@ namespace CrossCOM.FocuserServer
             Default = new Settings();
             try
             {
-                FileSerializer.SerializeObject(Default ?? new Settings(), dataPath + instanceDataFileName);
+                FileSerializer.SerializeObject(Default ?? new Settings(), dataPath + settingsFileName);
             }
             catch (Exception ex)
             {
@@ -58,7 +58,7 @@ namespace CrossCOM.FocuserServer
         /// file.
         /// </summary>
         private static string dataPath = (Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "/Jalrobex/FocusLynxData/");
-        private static readonly string instanceDataFileName = "ServerSettings.xml";
+        private static readonly string settingsFileName = "ServerSettings.xml";
     }
 
 
