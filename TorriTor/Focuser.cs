@@ -62,10 +62,9 @@ namespace TorriTor
             List<string> data = ((FocuserDataReceivedEventArgs)e).ReceivedLines;
             try
             {
-                FocuserConfig f = new FocuserConfig(data);
                 // The cached config is replaced only when the whole reply parses, so readers never
                 // see a half-filled object.
-                LastFocuserConfig = f;
+                LastFocuserConfig = new FocuserConfig(data);
             }
             catch (Exception exp)
             {
@@ -90,8 +89,7 @@ namespace TorriTor
             List<string> data = ((FocuserDataReceivedEventArgs)e).ReceivedLines;
             try
             {
-                FocuserStatus f = new FocuserStatus(data);
-                LastFocuserStatus = f;
+                LastFocuserStatus = new FocuserStatus(data);
             }
             catch(Exception exp)
             {
@@ -115,8 +113,7 @@ namespace TorriTor
             List<string> data = ((FocuserDataReceivedEventArgs)e).ReceivedLines;
             try
             {
-                FocuserTempComp f = new FocuserTempComp(data);
-                LastFocuserTempComp = f;
+                LastFocuserTempComp = new FocuserTempComp(data);
             }
             catch (Exception exp)
             {
@@ -235,7 +232,7 @@ namespace TorriTor
         {
             // "ZZ" is treated as the unknown device type. Turning compensation on is blocked for
             // it, but turning it off is still allowed.
-            if (this.DeviceType == "ZZ" & enabled)
+            if (this.DeviceType == HubRev3.NoDeviceType & enabled)
                 throw new InvalidOperationException("Cannot turn temperature compensation on with an unknown device type. Set your device type in the Setup Dialog");
             string cmdString = (focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1SCTE" : "<F2SCTE";
             if (enabled)
@@ -331,7 +328,7 @@ namespace TorriTor
                 throw new ArgumentOutOfRangeException("Invalid Position Request. This focuser cannot move below 0 steps");
             if ((newPos) > this.MaxPosition)
                 throw new ArgumentOutOfRangeException("Invalid Position Request. This focuser cannot move beyond " + this.LastFocuserConfig.MaxPosition + " steps");
-            if (this.DeviceType == "ZZ")
+            if (this.DeviceType == HubRev3.NoDeviceType)
                 throw new InvalidOperationException("Cannot move with an unknown device type. Set your device type in the Setup Dialog");
 
             string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1MA" : "<F2MA";
@@ -344,7 +341,7 @@ namespace TorriTor
                 // but no exception is thrown here.
                 FocuserManualResetEvent manualEvent = new FocuserManualResetEvent(CmdResponseOptions.M);
                 this.InternalHub.SendCommand(cmdString, manualEvent);
-                if (manualEvent.WaitOne(2000))
+                if (manualEvent.WaitOne(HubRev3.CMD_RESPONSE_TIMEOUT))
                 { this.InternalHub.ClearTimeoutCount(); }
                 else
                 {
@@ -369,7 +366,7 @@ namespace TorriTor
                 // blocked for device type "ZZ".
                 FocuserManualResetEvent manualEvent = new FocuserManualResetEvent(CmdResponseOptions.H);
                 this.InternalHub.SendCommand(cmdString, manualEvent);
-                if(manualEvent.WaitOne(2000)) 
+                if(manualEvent.WaitOne(HubRev3.CMD_RESPONSE_TIMEOUT)) 
                 { this.InternalHub.ClearTimeoutCount();}
                 else
                 { 
@@ -392,7 +389,7 @@ namespace TorriTor
                 // response.
                 FocuserManualResetEvent manualEvent = new FocuserManualResetEvent(CmdResponseOptions.HALTED);
                 this.InternalHub.SendCommand(cmdString, manualEvent);
-                if(manualEvent.WaitOne(2000)) 
+                if(manualEvent.WaitOne(HubRev3.CMD_RESPONSE_TIMEOUT)) 
                 { this.InternalHub.ClearTimeoutCount();}
                 else
                 { 
@@ -408,7 +405,7 @@ namespace TorriTor
         ///</summary>
         public void Center()
         {
-            if (this.DeviceType == "ZZ")
+            if (this.DeviceType == HubRev3.NoDeviceType)
                 throw new InvalidOperationException("Cannot move with an unknown device type. Set your device type in the Setup Dialog");
             string cmdString = (this.focuserNumber == TorriTor.FocuserNumber.ONE) ? "<F1CENTER>" : "<F2CENTER>";
             try
@@ -416,7 +413,7 @@ namespace TorriTor
                 // Center is acknowledged with the same M response as MoveAbsolute.
                 FocuserManualResetEvent manualEvent = new FocuserManualResetEvent(CmdResponseOptions.M);
                 this.InternalHub.SendCommand(cmdString, manualEvent);
-                if(manualEvent.WaitOne(2000)) 
+                if(manualEvent.WaitOne(HubRev3.CMD_RESPONSE_TIMEOUT)) 
                 { this.InternalHub.ClearTimeoutCount();}
                 else
                 { 

@@ -50,26 +50,26 @@ namespace TorriTor
             DataParser parser = new DataParser(data, " = ");
             // An explicit number format keeps parsing independent of the current culture, and it
             // accepts a leading '+' or '-'.
-            System.Globalization.NumberFormatInfo p = new System.Globalization.NumberFormatInfo();
-            p.NegativeSign = "-";
-            p.PositiveSign = "+";
-            p.NumberDecimalSeparator = ".";
-            p.NumberGroupSeparator = ",";
+            System.Globalization.NumberFormatInfo numberFormatInfo = new System.Globalization.NumberFormatInfo();
+            numberFormatInfo.NegativeSign = "-";
+            numberFormatInfo.PositiveSign = "+";
+            numberFormatInfo.NumberDecimalSeparator = ".";
+            numberFormatInfo.NumberGroupSeparator = ",";
 
             this.Nickname = parser.GetDataFromKey("Nickname");
-            this.MaxPosition = int.Parse(parser.GetDataFromKey("Max Pos "), p);
+            this.MaxPosition = int.Parse(parser.GetDataFromKey("Max Pos "), numberFormatInfo);
             this.DeviceType = parser.GetDataFromKey("Dev Typ ");
             // Flags are true only when the value is exactly "1". Any other value reads as false.
             this.TempCompEnabled = (parser.GetDataFromKey("TComp ON") == "1" ? true : false);
-            this.TempCompA = Int32.Parse(parser.GetDataFromKey("TempCo A"), p);
-            this.TempCompB = Int32.Parse(parser.GetDataFromKey("TempCo B"), p);
-            this.TempCompC = Int32.Parse(parser.GetDataFromKey("TempCo C"), p);
-            this.TempCompD = Int32.Parse(parser.GetDataFromKey("TempCo D"), p);
-            this.TempCompE = Int32.Parse(parser.GetDataFromKey("TempCo E"), p);
+            this.TempCompA = Int32.Parse(parser.GetDataFromKey("TempCo A"), numberFormatInfo);
+            this.TempCompB = Int32.Parse(parser.GetDataFromKey("TempCo B"), numberFormatInfo);
+            this.TempCompC = Int32.Parse(parser.GetDataFromKey("TempCo C"), numberFormatInfo);
+            this.TempCompD = Int32.Parse(parser.GetDataFromKey("TempCo D"), numberFormatInfo);
+            this.TempCompE = Int32.Parse(parser.GetDataFromKey("TempCo E"), numberFormatInfo);
             this.TempCompMode = parser.GetDataFromKey("TC Mode ");
             this.BacklashCompEnabled = (parser.GetDataFromKey("BLC En  ") == "1" ? true : false);
-            this.BacklashCompSteps = UInt32.Parse(parser.GetDataFromKey("BLC Stps"), p);
-            this.LedBrightness = Int32.Parse(parser.GetDataFromKey("LED Brt "), p);
+            this.BacklashCompSteps = UInt32.Parse(parser.GetDataFromKey("BLC Stps"), numberFormatInfo);
+            this.LedBrightness = Int32.Parse(parser.GetDataFromKey("LED Brt "), numberFormatInfo);
             this.TempCompAtStart = (parser.GetDataFromKey("TC@Start") == "1" ? true : false);
             // This is local time at the moment of parsing, not a time reported by the hub.
             this.DataRevievedTime = DateTime.Now;

@@ -27,7 +27,7 @@ namespace TorriTor
         {
             DataParser dp = new DataParser(data, " = ");
 
-            string testString = "";
+            string temperatureText = "";
 
             // Fixed separators so replies parse the same regardless of the machine's culture
             // settings.
@@ -37,11 +37,11 @@ namespace TorriTor
             numberFormatInfo.NumberDecimalSeparator = ".";
             numberFormatInfo.NumberGroupSeparator = ",";
 
-            testString = dp.GetDataFromKey("Temp(C) ");   // there is a space in the key, make sure it is there, keys are not case sensitive
+            temperatureText = dp.GetDataFromKey("Temp(C) ");   // there is a space in the key, make sure it is there, keys are not case sensitive
 
             // "NP" in the temperature field means no reading; -274.0 is below absolute zero and so
             // cannot be a real temperature.
-            if (testString.Contains("NP"))
+            if (temperatureText.Contains("NP"))
             {
                 CurrentTempC = -274.0;
                 TempProbeAttached = (dp.GetDataFromKey("TmpProbe") == "1") ? true : false;
@@ -52,7 +52,7 @@ namespace TorriTor
                 // reply.
                 try
                 {
-                    CurrentTempC = double.Parse(testString, numberFormatInfo);
+                    CurrentTempC = double.Parse(temperatureText, numberFormatInfo);
                     TempProbeAttached = (dp.GetDataFromKey("TmpProbe") == "1") ? true : false;
                 }
                 catch

@@ -22,24 +22,21 @@ namespace TorriTor
             // throw.
             int startPosition = 11;
             int index = 0;
-            string temp = "";
             // Fixed signs and separators so the key index parses the same under any current
             // culture.
-            NumberFormatInfo worker = new NumberFormatInfo();
-            worker.NegativeSign = "-";
-            worker.PositiveSign = "+";
-            worker.NumberDecimalSeparator = ".";
-            worker.NumberGroupSeparator = ",";
+            NumberFormatInfo numberFormatInfo = new NumberFormatInfo();
+            numberFormatInfo.NegativeSign = "-";
+            numberFormatInfo.PositiveSign = "+";
+            numberFormatInfo.NumberDecimalSeparator = ".";
+            numberFormatInfo.NumberGroupSeparator = ",";
 
-            temp = data[index++].Substring(startPosition);
-            HubFirmwareVersion = new Version(temp);
+            HubFirmwareVersion = new Version(data[index++].Substring(startPosition));
             IsInSleepMode = data[index++].Substring(startPosition) == "1";
             WiredIPAddress = IPAddress.Parse(data[index++].Substring(startPosition));
 
             // Only firmware 1.0.8 or later sends the DHCP line; older hubs skip it, so reading it
             // there would shift every later field by one.
-            Version desiredOne = new Version("1.0.8");
-            if (HubFirmwareVersion >= desiredOne)
+            if (HubFirmwareVersion >= new Version("1.0.8"))
             {
                 IsDHCPOn = (data[index++].Substring(startPosition) == "1");
             }
@@ -59,15 +56,14 @@ namespace TorriTor
             }
             else
             {
-                temp = data[index++].Substring(startPosition);
-                WiFiFirmwareVersion = new Version(temp);
+                WiFiFirmwareVersion = new Version(data[index++].Substring(startPosition));
                 WifiModFirmwareVersionOk = data[index++].Substring(startPosition) == "1";
                 WiFiNetworkSSID = data[index++].Substring(startPosition);
                 WiFiIPAddress = IPAddress.Parse(data[index++].Substring(startPosition));
                 WiFiNetworkSecurityMode = data[index++].Substring(startPosition);
                 WiFiNetworkSecurityKey = data[index++].Substring(startPosition);
                 // The last line; index is not advanced because nothing follows it.
-                WiFiNetworkWepKeyIndex = Int32.Parse(data[index].Substring(startPosition), worker);
+                WiFiNetworkWepKeyIndex = Int32.Parse(data[index].Substring(startPosition), numberFormatInfo);
             }
 
             DataRevievedTime = DateTime.Now;

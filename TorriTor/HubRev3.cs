@@ -239,14 +239,14 @@ namespace TorriTor
             {
                 // The block number is inserted verbatim and unchecked; the reply wait and timeout
                 // handling match SendCommand.
-                var testCommand = "<FHSIPH" + newIPBlockNumber + ">";
+                var commandString = "<FHSIPH" + newIPBlockNumber + ">";
 
                 try
                 {
-                    LoggingStorage.LogMessage("Sending IP Block " + testCommand, LogEventLevel.Debug);
+                    LoggingStorage.LogMessage("Sending IP Block " + commandString, LogEventLevel.Debug);
 
                     var receiveEvent = new FocuserManualResetEvent(CmdResponseOptions.SET);
-                    focuserCommunicator.SendString(testCommand, receiveEvent);
+                    focuserCommunicator.SendString(commandString, receiveEvent);
 
                     if (receiveEvent.WaitOne(CMD_RESPONSE_TIMEOUT))
                     {
@@ -277,14 +277,14 @@ namespace TorriTor
             /// </remarks>
             public void SendNewMaskData(String newMaskBlockNumber)
             {
-                var testCommand = "<FHSMVH" + newMaskBlockNumber + ">";
+                var commandString = "<FHSMVH" + newMaskBlockNumber + ">";
 
                 try
                 {
-                    LoggingStorage.LogMessage("Sending Mask Block " + testCommand, LogEventLevel.Debug);
+                    LoggingStorage.LogMessage("Sending Mask Block " + commandString, LogEventLevel.Debug);
 
                     var receiveEvent = new FocuserManualResetEvent(CmdResponseOptions.SET);
-                    focuserCommunicator.SendString(testCommand, receiveEvent);
+                    focuserCommunicator.SendString(commandString, receiveEvent);
 
                     if (receiveEvent.WaitOne(CMD_RESPONSE_TIMEOUT))
                     {
@@ -308,14 +308,14 @@ namespace TorriTor
             public void TurnDHCPOff()
             {
                 // Addressed to F1 rather than FH, unlike the other network commands in this class.
-                var testCommand = "<F1SAIPSOFF>";
+                var commandString = "<F1SAIPSOFF>";
 
                 try
                 {
-                    LoggingStorage.LogMessage("Sending DHCP Off Command " + testCommand, LogEventLevel.Debug);
+                    LoggingStorage.LogMessage("Sending DHCP Off Command " + commandString, LogEventLevel.Debug);
 
                     var receiveEvent = new FocuserManualResetEvent(CmdResponseOptions.SET);
-                    focuserCommunicator.SendString(testCommand, receiveEvent);
+                    focuserCommunicator.SendString(commandString, receiveEvent);
 
                     if (receiveEvent.WaitOne(CMD_RESPONSE_TIMEOUT))
                     {
@@ -338,14 +338,14 @@ namespace TorriTor
             /// </summary>
             public void TurnDHCPOn()
             {
-                var testCommand = "<F1SAIPSON>";
+                var commandString = "<F1SAIPSON>";
 
                 try
                 {
-                    LoggingStorage.LogMessage("Sending DHCP On Command " + testCommand, LogEventLevel.Debug);
+                    LoggingStorage.LogMessage("Sending DHCP On Command " + commandString, LogEventLevel.Debug);
                     
                     var receiveEvent = new FocuserManualResetEvent(CmdResponseOptions.SET);
-                    focuserCommunicator.SendString(testCommand, receiveEvent);
+                    focuserCommunicator.SendString(commandString, receiveEvent);
 
                     if (receiveEvent.WaitOne(CMD_RESPONSE_TIMEOUT))
                     {
@@ -368,14 +368,14 @@ namespace TorriTor
             /// </summary>
             public void SaveIPSettings()
             {
-                var testCommand = "<F1SIPS>";
+                var commandString = "<F1SIPS>";
 
                 try
                 {
-                    LoggingStorage.LogMessage("Saving new IP settings" + testCommand, LogEventLevel.Debug);
+                    LoggingStorage.LogMessage("Saving new IP settings" + commandString, LogEventLevel.Debug);
 
                     var receiveEvent = new FocuserManualResetEvent(CmdResponseOptions.SET);
-                    focuserCommunicator.SendString(testCommand, receiveEvent);
+                    focuserCommunicator.SendString(commandString, receiveEvent);
 
                     if (receiveEvent.WaitOne(CMD_RESPONSE_TIMEOUT))
                     {
@@ -424,21 +424,21 @@ namespace TorriTor
 
             internal void SetIPValue(String command, IPAddress IP)
             {
-                var testEvent = new FocuserManualResetEvent(CmdResponseOptions.SET);
+                var receiveEvent = new FocuserManualResetEvent(CmdResponseOptions.SET);
 
                 // IPAddress renders through ToString, so the dotted address goes straight into the
                 // command; a null address leaves the value empty.
-                SendCommand("<FH" + command + IP + ">", testEvent);
+                SendCommand("<FH" + command + IP + ">", receiveEvent);
             }
 
             internal void SetDHCPValue(String command, Boolean on)
             {
-                var testEvent = new FocuserManualResetEvent(CmdResponseOptions.SET);
+                var receiveEvent = new FocuserManualResetEvent(CmdResponseOptions.SET);
 
                 // DHCP is sent as "1" for on and "0" for off.
-                var testString = on ? "1" : "0";
+                var value = on ? "1" : "0";
 
-                SendCommand("<FH" + command + testString + ">", testEvent);
+                SendCommand("<FH" + command + value + ">", receiveEvent);
             }
 
             /// <summary>

@@ -203,8 +203,7 @@ namespace FocusLynx.DataTypes {
                 return;
             }
 
-            var c_thread = new System.Threading.ThreadStart(deviceCommunicationThreadWorker);
-            receiveThread = new System.Threading.Thread(c_thread);
+            receiveThread = new System.Threading.Thread(deviceCommunicationThreadWorker);
             // As a background thread, it does not keep the process alive at exit.
             receiveThread.IsBackground = true;
             receiveThread.Start();
