@@ -182,8 +182,7 @@ namespace CrossCOM.FocusLynx
                         // empty string throws IndexOutOfRangeException here, which is turned into
                         // ArgumentOutOfRangeException.
                         char mode = actionParameters[0];
-                        int ValueToReturn = myFocuser.GetTempCoeffValue(mode);
-                        actionResultString = ValueToReturn.ToString();
+                        actionResultString = myFocuser.GetTempCoeffValue(mode).ToString();
                     } catch (IndexOutOfRangeException) {
                         throw new ArgumentOutOfRangeException("Action: GetTempCoeffValue expects a char parameter 'A' through 'E' received: " + actionParameters);
                     }
@@ -197,12 +196,12 @@ namespace CrossCOM.FocusLynx
                     if (parameters.Length != 2) {
                         throw new ArgumentOutOfRangeException("The SetTempCoeffValue action requires exactly two parameters for (1)Mode and (2)New Value delimited by the | character." + parameters.Length + " parameters were received.");
                     } else {
-                        char homemode = parameters[0][0];
+                        char mode = parameters[0][0];
                         int newvalue = 0;
                         if (int.TryParse(parameters[1], out newvalue) == false) {
                             throw new FormatException("The SetTempCoeffvalue action expects a valid integer for its second parameter. " + parameters[1] + " was received");
                         }
-                        myFocuser.SetTempCoeffValue(homemode, newvalue);
+                        myFocuser.SetTempCoeffValue(mode, newvalue);
 
                     }
                     break;
@@ -223,12 +222,12 @@ namespace CrossCOM.FocusLynx
                         throw new NotConnectedException("Operation cannot be completed. Device is not connected.");
                     // Expects "mode|name". A name that itself contains '|' splits into more than
                     // two parts and is rejected.
-                    string[] parameters2 = actionParameters.Split('|');
-                    if (parameters2.Length != 2) {
-                        throw new ArgumentOutOfRangeException("The SetTempCoeffName action requires exactly two parameters for (1)Mode and (2)New Name delimited by the | character." + parameters2.Length + " parameters were received.");
+                    string[] nameParameters = actionParameters.Split('|');
+                    if (nameParameters.Length != 2) {
+                        throw new ArgumentOutOfRangeException("The SetTempCoeffName action requires exactly two parameters for (1)Mode and (2)New Name delimited by the | character." + nameParameters.Length + " parameters were received.");
                     } else {
-                        char homemode = parameters2[0][0];
-                        myFocuser.SetTempCoeffName(homemode, parameters2[1]);
+                        char mode = nameParameters[0][0];
+                        myFocuser.SetTempCoeffName(mode, nameParameters[1]);
                     }
                     break;
                 case "SetTempOffset":
@@ -271,8 +270,7 @@ namespace CrossCOM.FocusLynx
                     if (!double.TryParse(actionParameters, out actualvalue)) {
                         throw new ArgumentOutOfRangeException("SetLEDBrightness expects a valid number for its parameter. Received " + actionParameters);
                     } else {
-                        int intvalue = (int)actualvalue;
-                        myFocuser.LEDBrightness = intvalue;
+                        myFocuser.LEDBrightness = (int)actualvalue;
 
                     }
                     break;
@@ -307,8 +305,7 @@ namespace CrossCOM.FocusLynx
                 case "GetBacklashCompSteps":
                     if (!myHub.IsHubConnected)
                         throw new NotConnectedException("Operation cannot be completed. Device is not connected.");
-                    uint steps = myFocuser.BacklashCompSteps;
-                    actionResultString = steps.ToString();
+                    actionResultString = myFocuser.BacklashCompSteps.ToString();
                     break;
                 case "SetBacklashCompSteps":
                     if (!myHub.IsHubConnected)
@@ -354,8 +351,7 @@ namespace CrossCOM.FocusLynx
                     myHub.DisconnectHub();
                     break;
                 case "GetConnectionType":
-                    ConnectionMethods conn = myHub.ConnectionMethod;
-                    actionResultString = (conn).ToString();
+                    actionResultString = myHub.ConnectionMethod.ToString();
                     break;
                 case "GetTempCompAtStart":
                     if (!myHub.IsHubConnected)
@@ -424,8 +420,7 @@ namespace CrossCOM.FocusLynx
                     break;
                 case "GetWiFiWEPIndex":
                     // Returns the 1-based index that SetWiFiWEPIndex takes; it is stored 0-based.
-                    int ID = myHub.WiFiNetworkWepKeyIndex + 1;
-                    actionResultString = ID.ToString();
+                    actionResultString = (myHub.WiFiNetworkWepKeyIndex + 1).ToString();
                     break;
                 case "SetWiFiWEPIndex":
                     // The caller passes a 1-based index and it is stored 0-based, so "1" stores 0.
@@ -494,8 +489,7 @@ namespace CrossCOM.FocusLynx
                         throw new NotConnectedException("Operation cannot be completed. Device is not connected.");
                     try {
                         char mode = actionParameters[0];
-                        int ValueToReturn = myFocuser.GetTempCompInterceptValue(mode);
-                        actionResultString = ValueToReturn.ToString();
+                        actionResultString = myFocuser.GetTempCompInterceptValue(mode).ToString();
                     } catch (IndexOutOfRangeException) {
                         throw new ArgumentOutOfRangeException("Action: GetTempCoeffValue expects a char parameter 'A' through 'E' received: " + actionParameters);
                     }
@@ -508,12 +502,12 @@ namespace CrossCOM.FocusLynx
                     if (interceptParameters.Length != 2) {
                         throw new ArgumentOutOfRangeException("The SetTempCoeffValue action requires exactly two parameters for (1)Mode and (2)New Value delimited by the | character." + interceptParameters.Length + " parameters were received.");
                     } else {
-                        char homemode = interceptParameters[0][0];
+                        char mode = interceptParameters[0][0];
                         int newvalue = 0;
                         if (int.TryParse(interceptParameters[1], out newvalue) == false) {
                             throw new ArgumentOutOfRangeException("The SetTempCoeffvalue action expects a valid integer for its second parameter. " + interceptParameters[1] + " was received");
                         }
-                        myFocuser.SetTempCompInterceptValue(homemode, newvalue);
+                        myFocuser.SetTempCompInterceptValue(mode, newvalue);
                     }
                     break;
                 case "PerformWiFiScan":
@@ -580,8 +574,7 @@ namespace CrossCOM.FocusLynx
                     // Enum.Parse is case sensitive and throws ArgumentException for an unknown
                     // name. It also accepts a numeric string such as "1", even when no member has
                     // that value.
-                    ConnectionMethods method = (ConnectionMethods)Enum.Parse(typeof(ConnectionMethods), actionParameters);
-                    myHub.ConnectionMethod = method;
+                    myHub.ConnectionMethod = (ConnectionMethods)Enum.Parse(typeof(ConnectionMethods), actionParameters);
                     break;
                 case "GetIPAddress":
                     return myHub.WiredIPAddress.ToString();
