@@ -434,8 +434,7 @@ namespace FocusLynxSetup.SetupDialog
                 {
                     try
                     {
-                        var ips2 = Dns.GetHostAddresses("OPTECWIFI");
-                        ips = ips.Union(ips2).ToList();
+                        ips = ips.Union(Dns.GetHostAddresses("OPTECWIFI")).ToList();
                     }
                     catch { }
                 }

@@ -169,7 +169,7 @@ namespace ServerAccess
 
                 if (!InstancedSettings.Settings.UseLocalHost)
                 {
-                    hostname = InstancedSettings.Settings.ServerIP.ToString();
+                    hostname = InstancedSettings.Settings.ServerIP;
                 }
  
 

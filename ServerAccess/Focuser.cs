@@ -153,13 +153,13 @@ namespace ServerAccess
 
                 // An empty request gets the instance list at the API root. An unreachable server
                 // throws here rather than returning an empty list.
-                var x = ApiAccess.Access.Get<System.Collections.Generic.List<FocuserInstance>>("");
+                var instances = ApiAccess.Access.Get<System.Collections.Generic.List<FocuserInstance>>("");
 
 
                 // An empty list only clears the local connected flag. The stored ID is kept.
-                if (0 < x.Count)
+                if (0 < instances.Count)
                 {
-                    if (!x.Any(ri => ri.InstanceID == InstancedSettings.Settings.InstanceId))
+                    if (!instances.Any(instance => instance.InstanceID == InstancedSettings.Settings.InstanceId))
                     {
                         // If the default instance lookup returns null, the ID of a new
                         // FocuserInstance is saved instead.

@@ -40,22 +40,22 @@ namespace ServerAccess
             //Normal Load Operation
 
             // ReSharper disable once UseStringInterpolation
-            string filepath = (ProcessNameHash + "-" + InstanceID + ".xml");
+            string fileName = (ProcessNameHash + "-" + InstanceID + ".xml");
 
-            SettingsData x = null;
+            SettingsData loaded = null;
 
             try
             {
                 // A missing or unreadable file is ignored, and defaults from a new SettingsData
                 // are used.
-                x = FileSerializer.DeSerializeObjectFromFile<SettingsData>(dataPath + filepath);
+                loaded = FileSerializer.DeSerializeObjectFromFile<SettingsData>(dataPath + fileName);
             }
             // ReSharper disable once EmptyGeneralCatchClause
             catch
             {
             }
 
-            Settings = x ?? new SettingsData();
+            Settings = loaded ?? new SettingsData();
         }
 
         /// <summary>
@@ -101,9 +101,9 @@ namespace ServerAccess
         /// </summary>
         public static void Save()
         {
-            string filepath = (ProcessNameHash + "-" + InstanceID + ".xml");
+            string fileName = (ProcessNameHash + "-" + InstanceID + ".xml");
 
-            FileSerializer.SerializeObject(Settings, dataPath + filepath);
+            FileSerializer.SerializeObject(Settings, dataPath + fileName);
         }
 
         internal static string ProcessNameHash

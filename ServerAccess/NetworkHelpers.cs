@@ -71,7 +71,7 @@ namespace ServerAccess
             process.Start();
             process.Dispose();
 
-            var x = 0; //Sleep 10 ms
+            var attempt = 0; //Sleep 10 ms
             Thread.Sleep(10);
              
             // Polls up to 12 times at 250 ms each, about 3 seconds at most, before giving up.
@@ -85,7 +85,7 @@ namespace ServerAccess
                 // A refused connection fails at once, so each try also waits its 250 ms here.
                 Thread.Sleep(250);
             }
-            while (x++ <= 10);
+            while (attempt++ <= 10);
 
             return false;
         }

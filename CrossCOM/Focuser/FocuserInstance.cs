@@ -49,12 +49,12 @@ namespace CrossCOM.Focuser
         {
             // The "as" cast yields null for any other type, including a RotatorInstance, which
             // then counts as unequal.
-            FocuserInstance rotObj = obj as FocuserInstance;
-            if (rotObj == null)
+            FocuserInstance focObj = obj as FocuserInstance;
+            if (focObj == null)
                 return false;
 
-            return ((this.DriverGUID == rotObj.DriverGUID) &&
-                (this.InstanceID == rotObj.InstanceID));
+            return ((this.DriverGUID == focObj.DriverGUID) &&
+                (this.InstanceID == focObj.InstanceID));
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace CrossCOM.Focuser
         {
             // The hash is taken from the GUID text joined with the ID, so equal instances always
             // produce equal hashes, matching Equals.
-            return Convert.ToString(this.DriverGUID.ToString() + this.InstanceID.ToString()).GetHashCode();
+            return (this.DriverGUID.ToString() + this.InstanceID.ToString()).GetHashCode();
         }
     }
 

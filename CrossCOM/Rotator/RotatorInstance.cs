@@ -65,7 +65,7 @@ namespace CrossCOM.Rotator
         {
             // The hash is taken from the GUID text joined with the ID, so equal instances always
             // produce equal hashes, matching Equals.
-            return Convert.ToString(this.DriverGUID.ToString() + this.InstanceID.ToString()).GetHashCode();
+            return (this.DriverGUID.ToString() + this.InstanceID.ToString()).GetHashCode();
         }
     }
 }
